@@ -378,14 +378,14 @@ namespace trivia
 
                         // The text is drawn in black at the eight one-pixel offsets around the
                         // main position to make an outline, then in white on top.
-                        spriteBatch.DrawString(font, texto, new Vector2(80, 79), new Color(0, 0, 0, colorAyuda.A));
-                        spriteBatch.DrawString(font, texto, new Vector2(81, 79), new Color(0, 0, 0, colorAyuda.A));
-                        spriteBatch.DrawString(font, texto, new Vector2(81, 80), new Color(0, 0, 0, colorAyuda.A));
-                        spriteBatch.DrawString(font, texto, new Vector2(81, 81), new Color(0, 0, 0, colorAyuda.A));
-                        spriteBatch.DrawString(font, texto, new Vector2(80, 81), new Color(0, 0, 0, colorAyuda.A));
-                        spriteBatch.DrawString(font, texto, new Vector2(79, 81), new Color(0, 0, 0, colorAyuda.A));
-                        spriteBatch.DrawString(font, texto, new Vector2(79, 80), new Color(0, 0, 0, colorAyuda.A));
-                        spriteBatch.DrawString(font, texto, new Vector2(79, 79), new Color(0, 0, 0, colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(80, 79), new Color(0, 0, 0, (int)colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(81, 79), new Color(0, 0, 0, (int)colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(81, 80), new Color(0, 0, 0, (int)colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(81, 81), new Color(0, 0, 0, (int)colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(80, 81), new Color(0, 0, 0, (int)colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(79, 81), new Color(0, 0, 0, (int)colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(79, 80), new Color(0, 0, 0, (int)colorAyuda.A));
+                        spriteBatch.DrawString(font, texto, new Vector2(79, 79), new Color(0, 0, 0, (int)colorAyuda.A));
                         spriteBatch.DrawString(font, texto, new Vector2(80, 80), colorAyuda);
 
                         spriteBatch.End();

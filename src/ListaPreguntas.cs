@@ -54,27 +54,27 @@ namespace trivia
             {
                 if (Guide.IsTrialMode)
                 {
-                    fichero = new StreamReader("Content\\demo", System.Text.Encoding.Unicode);
+                    fichero = new StreamReader("Content/demo", System.Text.Encoding.Unicode);
                 }
                 else
                 {
                     // Random.Next excludes its upper bound, so the full Spanish game picks files
                     // preg1 to preg15.
                     numFichero = rand.Next(1, 16);
-                    fichero = new StreamReader("Content\\preg" + numFichero.ToString(), System.Text.Encoding.Unicode);
+                    fichero = new StreamReader("Content/preg" + numFichero.ToString(), System.Text.Encoding.Unicode);
                 }
             }
             else
             {
                 if (Guide.IsTrialMode)
                 {
-                    fichero = new StreamReader("Content\\demoen", System.Text.Encoding.Unicode);
+                    fichero = new StreamReader("Content/demoen", System.Text.Encoding.Unicode);
                 }
                 else
                 {
                     // Upper bound is exclusive: the full English game picks preg1en to preg11en.
                     numFichero = rand.Next(1, 12);
-                    fichero = new StreamReader("Content\\preg" + numFichero.ToString() + "en", System.Text.Encoding.Unicode);
+                    fichero = new StreamReader("Content/preg" + numFichero.ToString() + "en", System.Text.Encoding.Unicode);
                 }
             }
 
@@ -150,24 +150,24 @@ namespace trivia
                 {
                     if (Guide.IsTrialMode)
                     {
-                        fichero = new StreamReader("Content\\demo", System.Text.Encoding.Unicode);
+                        fichero = new StreamReader("Content/demo", System.Text.Encoding.Unicode);
                     }
                     else
                     {
                         numFichero = rand.Next(1, 16);
-                        fichero = new StreamReader("Content\\preg" + numFichero.ToString(), System.Text.Encoding.Unicode);
+                        fichero = new StreamReader("Content/preg" + numFichero.ToString(), System.Text.Encoding.Unicode);
                     }
                 }
                 else
                 {
                     if (Guide.IsTrialMode)
                     {
-                        fichero = new StreamReader("Content\\demoen", System.Text.Encoding.Unicode);
+                        fichero = new StreamReader("Content/demoen", System.Text.Encoding.Unicode);
                     }
                     else
                     {
                         numFichero = rand.Next(1, 12);
-                        fichero = new StreamReader("Content\\preg" + numFichero.ToString() + "en", System.Text.Encoding.Unicode);
+                        fichero = new StreamReader("Content/preg" + numFichero.ToString() + "en", System.Text.Encoding.Unicode);
                     }
                 }
 

@@ -9,7 +9,7 @@ namespace trivia
     /// <summary>
     /// Entry of a menu screen.
     /// </summary>
-    internal class MenuEntry
+    public class MenuEntry
     {
         /// <summary>
         /// Starts true so the first selection after construction plays no sound; Update clears it

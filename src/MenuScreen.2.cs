@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Input;
 namespace trivia
 {
     /// EventArgs for PlayerIndexEvent.
-    class PlayerIndexEventArgs : EventArgs
+    public class PlayerIndexEventArgs : EventArgs
     {
         private PlayerIndex playerIndex;
 

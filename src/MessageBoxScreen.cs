@@ -156,7 +156,7 @@ namespace trivia
                                                           (int)textSize.Y + 32);
 
             // Fade the popup alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // Default Begin state is used, so the gradient and the text both fade with
             // TransitionAlpha.

@@ -15,7 +15,7 @@ namespace trivia
     /// screen, and gives the user a chance to configure the game
     /// in various hopefully useful ways.
     /// </summary>
-    class OptionsMenuScreen : MenuScreen
+    public class OptionsMenuScreen : MenuScreen
     {
         MenuEntry musicaMenuEntry, vibracionMenuEntry, enPantallaEntry, ayudaMenuEntry, creditosMenuEntry;
         /// <summary>

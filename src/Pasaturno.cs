@@ -87,7 +87,7 @@ namespace trivia
                 else
                 {
                     contador++;
-                    Vector2 position = GameTrivia.camara.viewPosition;
+                    Vector3 position = GameTrivia.camara.viewPosition;
                     GameTrivia.camara.mueve(position, 20);
                     // The wheel turns one degree per frame for the first 45 frames, then stays put
                     // while the camera keeps moving until frame 90.

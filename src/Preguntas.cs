@@ -691,10 +691,10 @@ namespace trivia
                         spriteBatch.DrawString(arial, GameTrivia.partida.preguntaActual, new Vector2(189, 177), Color.Black);
                         // Each answer is drawn twice, first as a black copy offset by two pixels
                         // as a shadow, then in its own colour on top.
-                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaActual, GameTrivia.partida.posicionBuena + new Vector2(2, 2), new Color(0, 0, 0, colorRespuestas1.A));
-                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaMala1, GameTrivia.partida.posicionMala1 + new Vector2(2, 2), new Color(0, 0, 0, colorRespuestas2.A));
-                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaMala2, GameTrivia.partida.posicionMala2 + new Vector2(2, 2), new Color(0, 0, 0, colorRespuestas3.A));
-                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaMala3, GameTrivia.partida.posicionMala3 + new Vector2(2, 2), new Color(0, 0, 0, colorRespuestas4.A));
+                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaActual, GameTrivia.partida.posicionBuena + new Vector2(2, 2), new Color(0, 0, 0, (int)colorRespuestas1.A));
+                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaMala1, GameTrivia.partida.posicionMala1 + new Vector2(2, 2), new Color(0, 0, 0, (int)colorRespuestas2.A));
+                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaMala2, GameTrivia.partida.posicionMala2 + new Vector2(2, 2), new Color(0, 0, 0, (int)colorRespuestas3.A));
+                        spriteBatch.DrawString(arial, GameTrivia.partida.respuestaMala3, GameTrivia.partida.posicionMala3 + new Vector2(2, 2), new Color(0, 0, 0, (int)colorRespuestas4.A));
 
                         spriteBatch.DrawString(arial, GameTrivia.partida.respuestaActual, GameTrivia.partida.posicionBuena, colorRespuestas1);
                         spriteBatch.DrawString(arial, GameTrivia.partida.respuestaMala1, GameTrivia.partida.posicionMala1, colorRespuestas2);

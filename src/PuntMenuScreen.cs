@@ -14,7 +14,7 @@ namespace trivia
     /// Score screen that pops up over the menu and shows the saved
     /// high-score tables.
     /// </summary>
-    class PuntMenuScreen : MenuScreen
+    public class PuntMenuScreen : MenuScreen
     {
         GameScreen screen;
         SpriteBatch spriteBatch;

@@ -14,7 +14,7 @@ namespace trivia
     /// <summary>
     /// The game options screen: number of turns and the penalties for wrong answers.
     /// </summary>
-    class menuJuego : MenuScreen
+    public class menuJuego : MenuScreen
     {
         MenuEntry ungulateMenuEntry;
         MenuEntry penitencia1;
@@ -116,6 +116,7 @@ namespace trivia
 
         public override void UnloadContent()
         {
+            Guarda(GameTrivia.device);
             teclado1.Dispose();
         }
 

@@ -23,7 +23,7 @@ using System.Diagnostics;
 
 namespace trivia
 {
-    class unJugador : GameScreen
+    public class unJugador : GameScreen
     {
         #region Fields
         const float worldScale = .1f, moveScale = 100;
@@ -267,12 +267,12 @@ namespace trivia
                     // to preg15. English uses 1 to 11, from preg1en to preg11en.
                     numFichero = rand.Next(1, 16);
                     // The question files are read as UTF-16 text. Each line holds one question.
-                    fichero = new StreamReader("Content\\preg" + numFichero, Encoding.Unicode);
+                    fichero = new StreamReader("Content/preg" + numFichero, Encoding.Unicode);
                 }
                 else
                 {
                     numFichero = rand.Next(1, 12);
-                    fichero = new StreamReader("Content\\preg" + numFichero + "en", Encoding.Unicode);
+                    fichero = new StreamReader("Content/preg" + numFichero + "en", Encoding.Unicode);
                 }
                 cuantasLineas = 0;
                 while ((linea = fichero.ReadLine()) != null)

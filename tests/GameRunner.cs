@@ -1,0 +1,199 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace trivia.Tests
+{
+    /// <summary>
+    /// Runs the real game, as Program does, on a thread of its own under the test's display, and
+    /// lets a test wait for what the game shows and press keys on its window with xdotool.
+    /// Checks run inside the game's own frames. Saved files go to a temporary data folder.
+    /// </summary>
+    public sealed class GameRunner : IDisposable
+    {
+        public readonly string DataFolder;
+        GameTrivia game;
+        Thread thread;
+        Exception failure;
+        readonly ManualResetEventSlim started = new ManualResetEventSlim();
+        Func<bool> check;
+        readonly object gate = new object();
+        bool checkDone;
+        string window;
+
+        public static GameRunner Start(string culture = "es-ES", string dataFolder = null, bool trial = true)
+        {
+            return new GameRunner(culture, dataFolder, trial);
+        }
+
+        GameRunner(string culture, string dataFolder, bool trial)
+        {
+            DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("trivia-test").FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
+            Guide.SimulateTrialMode = trial;
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+                    game = new GameTrivia();
+                    game.Components.Add(new Checker(game, this));
+                    game.Run();
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                started.Set();
+                lock (gate) Monitor.PulseAll(gate);
+            });
+            thread.Start();
+            // The window gets the keyboard once it is shown (no window manager under Xvfb).
+            WaitFor(() =>
+            {
+                if (window == null)
+                {
+                    string found = Run("xdotool", "search --pid " + Environment.ProcessId).Trim();
+                    if (found.Length > 0)
+                    {
+                        window = found.Split('\n').Last();
+                        Run("xdotool", "windowfocus " + window);
+                    }
+                }
+                return game.IsActive;
+            }, 30, "the game window");
+        }
+
+        class Checker : GameComponent
+        {
+            GameRunner runner;
+            public Checker(Game game, GameRunner runner) : base(game) { this.runner = runner; UpdateOrder = int.MaxValue; }
+
+            public override void Update(GameTime gameTime)
+            {
+                lock (runner.gate)
+                {
+                    if (runner.check != null && runner.check())
+                    {
+                        runner.check = null;
+                        runner.checkDone = true;
+                        Monitor.PulseAll(runner.gate);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Waits, frame by frame, until the condition holds in the game's own update.
+        /// </summary>
+        public void WaitFor(Func<bool> condition, double seconds = 20, string what = null)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            lock (gate)
+            {
+                checkDone = false;
+                check = condition;
+                while (!checkDone)
+                {
+                    if (failure != null)
+                        throw new Exception("the game failed", failure);
+                    if (!thread.IsAlive)
+                        throw new Exception("the game ended while waiting for " + (what ?? "a condition"));
+                    if (DateTime.Now > end)
+                    {
+                        check = null;
+                        throw new TimeoutException("waited " + seconds + " s for " + (what ?? "a condition"));
+                    }
+                    Monitor.Wait(gate, 100);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Waits for a number of frames to pass.
+        /// </summary>
+        public void Frames(int count)
+        {
+            int n = 0;
+            WaitFor(() => ++n >= count);
+        }
+
+        public T Top<T>() where T : GameScreen
+        {
+            return GameTrivia.screenManager.GetScreens().LastOrDefault() as T;
+        }
+
+        public bool Shows<T>() where T : GameScreen
+        {
+            return GameTrivia.screenManager.GetScreens().Any(s => s is T && s.ScreenState == ScreenState.Active);
+        }
+
+        /// <summary>
+        /// Holds a key on the window for a few frames, as a player presses it (xdotool key names:
+        /// Return, Escape, space, Up, Down, Left, Right, a, b, x, y, m).
+        /// </summary>
+        public void Press(string key, int frames = 4)
+        {
+            Run("xdotool", "keydown --window " + window + " " + key);
+            Frames(frames);
+            Run("xdotool", "keyup --window " + window + " " + key);
+            Frames(3);
+        }
+
+        public void KeyDown(string key) { Run("xdotool", "keydown --window " + window + " " + key); }
+
+        public void KeyUp(string key) { Run("xdotool", "keyup --window " + window + " " + key); }
+
+        /// <summary>
+        /// Runs an action inside one of the game's frames.
+        /// </summary>
+        public void Do(Action action)
+        {
+            WaitFor(() => { action(); return true; });
+        }
+
+        public string Saved(string container, string file)
+        {
+            string path = Path.Combine(DataFolder, "trivia", container, file);
+            return File.Exists(path) ? File.ReadAllText(path) : null;
+        }
+
+        /// <summary>
+        /// Waits for the game to end by itself.
+        /// </summary>
+        public bool Ended(double seconds = 10)
+        {
+            return thread.Join(TimeSpan.FromSeconds(seconds));
+        }
+
+        static string Run(string file, string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo(file, args) { RedirectStandardOutput = true, UseShellExecute = false }))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (thread.IsAlive && failure == null)
+            {
+                Do(() => game.Exit());
+                thread.Join(TimeSpan.FromSeconds(10));
+            }
+            Guide.SimulateTrialMode = true;
+            if (failure != null)
+                throw new Exception("the game failed", failure);
+        }
+    }
+}
