@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -21,9 +23,28 @@ namespace trivia.Tests
     {
         public readonly string DataFolder;
         GameTrivia game;
-        Thread thread;
         Exception failure;
-        readonly ManualResetEventSlim started = new ManualResetEventSlim();
+        readonly ManualResetEventSlim ended = new ManualResetEventSlim();
+
+        /// <summary>
+        /// MonoGame keeps to the thread that made its first device, so every game runs on this one.
+        /// </summary>
+        static readonly BlockingCollection<Action> games = StartGameThread();
+
+        [DllImport("libc")]
+        static extern int setenv(string name, string value, int overwrite);
+
+        static BlockingCollection<Action> StartGameThread()
+        {
+            // GLX crashes when a second window is made after the first game's SDL has quit; EGL
+            // does not.
+            setenv("SDL_VIDEO_X11_FORCE_EGL", "1", 1);
+            BlockingCollection<Action> queue = new BlockingCollection<Action>();
+            Thread thread = new Thread(() => { foreach (Action run in queue.GetConsumingEnumerable()) run(); });
+            thread.IsBackground = true;
+            thread.Start();
+            return queue;
+        }
         Func<bool> check;
         readonly object gate = new object();
         bool checkDone;
@@ -39,23 +60,24 @@ namespace trivia.Tests
             DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("trivia-test").FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
             Guide.SimulateTrialMode = trial;
-            thread = new Thread(() =>
+            games.Add(() =>
             {
                 try
                 {
                     Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
-                    game = new GameTrivia();
-                    game.Components.Add(new Checker(game, this));
-                    game.Run();
+                    using (game = new GameTrivia())
+                    {
+                        game.Components.Add(new Checker(game, this));
+                        game.Run();
+                    }
                 }
                 catch (Exception e)
                 {
                     failure = e;
                 }
-                started.Set();
+                ended.Set();
                 lock (gate) Monitor.PulseAll(gate);
             });
-            thread.Start();
             // The window gets the keyboard once it is shown (no window manager under Xvfb).
             WaitFor(() =>
             {
@@ -105,7 +127,7 @@ namespace trivia.Tests
                 {
                     if (failure != null)
                         throw new Exception("the game failed", failure);
-                    if (!thread.IsAlive)
+                    if (ended.IsSet)
                         throw new Exception("the game ended while waiting for " + (what ?? "a condition"));
                     if (DateTime.Now > end)
                     {
@@ -171,12 +193,12 @@ namespace trivia.Tests
         /// </summary>
         public bool Ended(double seconds = 10)
         {
-            return thread.Join(TimeSpan.FromSeconds(seconds));
+            return ended.Wait(TimeSpan.FromSeconds(seconds));
         }
 
         static string Run(string file, string args)
         {
-            using (Process p = Process.Start(new ProcessStartInfo(file, args) { RedirectStandardOutput = true, UseShellExecute = false }))
+            using (Process p = Process.Start(new ProcessStartInfo(file, args) { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false }))
             {
                 string output = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
@@ -186,10 +208,10 @@ namespace trivia.Tests
 
         public void Dispose()
         {
-            if (thread.IsAlive && failure == null)
+            if (!ended.IsSet && failure == null)
             {
                 Do(() => game.Exit());
-                thread.Join(TimeSpan.FromSeconds(10));
+                ended.Wait(TimeSpan.FromSeconds(10));
             }
             Guide.SimulateTrialMode = true;
             if (failure != null)
