@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,9 +37,12 @@ namespace trivia.Tests
 
         static BlockingCollection<Action> StartGameThread()
         {
-            // GLX crashes when a second window is made after the first game's SDL has quit; EGL
-            // does not.
+            // Mesa crashes when a second game's window and context are made after the first game's
+            // SDL has quit and unloaded GL. Drawing through EGL, with the GL libraries held loaded
+            // for the whole run, it does not.
             setenv("SDL_VIDEO_X11_FORCE_EGL", "1", 1);
+            NativeLibrary.TryLoad("libGL.so.1", out _);
+            NativeLibrary.TryLoad("libGLX_mesa.so.0", out _);
             BlockingCollection<Action> queue = new BlockingCollection<Action>();
             Thread thread = new Thread(() => { foreach (Action run in queue.GetConsumingEnumerable()) run(); });
             thread.IsBackground = true;
@@ -49,6 +53,9 @@ namespace trivia.Tests
         readonly object gate = new object();
         bool checkDone;
         string window;
+        Keys pressed;
+        volatile bool seenDown;
+        string screensSeen;
 
         public static GameRunner Start(string culture = "es-ES", string dataFolder = null, bool trial = true)
         {
@@ -60,6 +67,11 @@ namespace trivia.Tests
             DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("trivia-test").FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
             Guide.SimulateTrialMode = trial;
+            // The game's shared state is static: each test starts it as a new process would.
+            GameTrivia.partida = new juego();
+            GameTrivia.tiempoTecla = 0;
+            GameTrivia.pausa = false;
+            GameTrivia.noCompra = false;
             games.Add(() =>
             {
                 try
@@ -97,12 +109,16 @@ namespace trivia.Tests
         class Checker : GameComponent
         {
             GameRunner runner;
-            public Checker(Game game, GameRunner runner) : base(game) { this.runner = runner; UpdateOrder = int.MaxValue; }
+            // It updates first, so a key is seen before a screen sleeps on it.
+            public Checker(Game game, GameRunner runner) : base(game) { this.runner = runner; UpdateOrder = int.MinValue; }
 
             public override void Update(GameTime gameTime)
             {
                 lock (runner.gate)
                 {
+                    if (Keyboard.GetState().IsKeyDown(runner.pressed))
+                        runner.seenDown = true;
+                    runner.screensSeen = string.Join(", ", GameTrivia.screenManager.GetScreens().Select(s => s.GetType().Name + " " + s.ScreenState));
                     if (runner.check != null && runner.check())
                     {
                         runner.check = null;
@@ -132,7 +148,7 @@ namespace trivia.Tests
                     if (DateTime.Now > end)
                     {
                         check = null;
-                        throw new TimeoutException("waited " + seconds + " s for " + (what ?? "a condition"));
+                        throw new TimeoutException("waited " + seconds + " s for " + (what ?? "a condition") + "; screens: " + screensSeen);
                     }
                     Monitor.Wait(gate, 100);
                 }
@@ -159,20 +175,44 @@ namespace trivia.Tests
         }
 
         /// <summary>
-        /// Holds a key on the window for a few frames, as a player presses it (xdotool key names:
-        /// Return, Escape, space, Up, Down, Left, Right, a, b, x, y, m).
+        /// Presses a key on the window as a player does: down for a tenth of a second, and up only
+        /// once a frame has seen it down. The game sleeps in some frames right after a key, so the
+        /// key goes up while it sleeps, as a player's would.
         /// </summary>
-        public void Press(string key, int frames = 4)
+        public void Press(Keys key)
         {
-            Run("xdotool", "keydown --window " + window + " " + key);
-            Frames(frames);
-            Run("xdotool", "keyup --window " + window + " " + key);
-            Frames(3);
+            Stopwatch held = Stopwatch.StartNew();
+            lock (gate)
+            {
+                pressed = key;
+                seenDown = false;
+            }
+            KeyDown(key);
+            while (held.ElapsedMilliseconds < 100 || !seenDown)
+            {
+                if (held.ElapsedMilliseconds > 5000)
+                    throw new TimeoutException("the game never saw " + key);
+                Thread.Sleep(5);
+            }
+            KeyUp(key);
+            Frames(2);
         }
 
-        public void KeyDown(string key) { Run("xdotool", "keydown --window " + window + " " + key); }
+        /// <summary>
+        /// xdotool's name of a key.
+        /// </summary>
+        static string Name(Keys key)
+        {
+            if (key == Keys.Enter)
+                return "Return";
+            if (key == Keys.Space)
+                return "space";
+            return key >= Keys.A && key <= Keys.Z ? key.ToString().ToLowerInvariant() : key.ToString();
+        }
 
-        public void KeyUp(string key) { Run("xdotool", "keyup --window " + window + " " + key); }
+        public void KeyDown(Keys key) { Run("xdotool", "keydown " + Name(key)); }
+
+        public void KeyUp(Keys key) { Run("xdotool", "keyup " + Name(key)); }
 
         /// <summary>
         /// Runs an action inside one of the game's frames.
