@@ -105,9 +105,9 @@ namespace trivia
             // Stage 0 is the opening fade. Update steps through stages 0 (fade), 1 (countdown
             // video), 2 (questions), 3 (results) and 4 (waiting for A).
             GameTrivia.partida.estado = 0;
-            // Clears the owner of board squares 1 to 39, so no square keeps an owner from an
+            // Clears the owner of board squares 1 to 40, so no square keeps an owner from an
             // earlier game.
-            for (int i = 1; i <= 39; i++)
+            for (int i = 1; i <= 40; i++)
             {
                 GameTrivia.casilla[i].dueno = -1;
             }
@@ -485,7 +485,7 @@ namespace trivia
                     // the bonus is taken.
                     if (quepregunta == -1)
                     {
-                        tiempoinicio = gameTime.TotalGameTime.Seconds;
+                        tiempoinicio = (int)gameTime.TotalGameTime.TotalSeconds;
                         tiemposegundos = tiempoinicio;
                         quepregunta = 0;
                     }
@@ -517,10 +517,9 @@ namespace trivia
                                 pregs[preactual].lugarBuena = 1;
                                 acierto = true;
                             }
-                            // TotalGameTime.Seconds is the seconds part of the game time (0 to
-                            // 59), not the total. The bonus is 100 minus the difference from the
-                            // start value, for example 100 - (40 - 10) = 70.
-                            tiemposegundos = gameTime.TotalGameTime.Seconds;
+                            // The bonus is 100 minus the whole seconds since the questions began,
+                            // for example 100 - (40 - 10) = 70.
+                            tiemposegundos = (int)gameTime.TotalGameTime.TotalSeconds;
                             tiempopuntos = 100 - (tiemposegundos - tiempoinicio);
                             if ((GameTrivia.prueba || GameTrivia.tecla.teclaX(gameTime)) && !(GameTrivia.pausa))
                             {

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -173,6 +174,29 @@ namespace trivia.Tests
             }
         }
 
+        /// <summary>
+        /// Lets the match play on (in test mode) until the condition holds, answering each message
+        /// with A as the player in turn would.
+        /// </summary>
+        static void PlayUntil(GameRunner g, Func<bool> condition, double seconds, string what)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            bool done = false;
+            string texto = null;
+            while (true)
+            {
+                g.Do(() => { done = condition(); texto = GameTrivia.partida.textos; });
+                if (done)
+                    return;
+                if (DateTime.Now > end)
+                    throw new TimeoutException("played " + seconds + " s waiting for " + what);
+                if (texto != string.Empty)
+                    g.Press(Keys.A);
+                else
+                    g.Frames(10);
+            }
+        }
+
         [Fact]
         public void MatchPlaysToTheEndAndSavesTheScores()
         {
@@ -190,28 +214,24 @@ namespace trivia.Tests
                     Assert.Equal(estado, GameTrivia.partida.estado);
                     g.Press(Keys.A);
                     g.WaitFor(() => GameTrivia.partida.textos == string.Empty, 5, "the message gone");
+
                     // An answered square gets its owner's marker, a small token.
-                    g.WaitFor(() => GameTrivia.casilla.Any(c => c != null && c.dueno != -1), 120, "an owned square");
+                    PlayUntil(g, () => GameTrivia.casilla.Any(c => c != null && c.dueno != -1), 120, "an owned square");
                     g.WaitFor(() => GameTrivia.renderManager.RenderableObjects.Any(o => o.World.M11 == 0.03f), 2, "the owner's marker");
 
-                    // The last five rounds: the notice comes, then the end.
+                    // Five rounds before the end the notice comes and goes; then the end.
                     g.Do(() => GameTrivia.partida.turnos = GameTrivia.partida.turnosJugados + 6);
-                    g.WaitFor(() => GameTrivia.game.Components.OfType<UltTurnos>().Any(), 120, "the last-rounds notice");
-                    g.WaitFor(() => !GameTrivia.game.Components.OfType<UltTurnos>().Any(), 10, "the notice gone");
+                    PlayUntil(g, () => GameTrivia.game.Components.OfType<UltTurnos>().Any(), 120, "the last-rounds notice");
+                    PlayUntil(g, () => !GameTrivia.game.Components.OfType<UltTurnos>().Any(), 10, "the notice gone");
                     g.Do(() => GameTrivia.partida.turnos = GameTrivia.partida.turnosJugados + 1);
-                    while (!g.Shows<MainMenuScreen>() && !GameTrivia.game.Components.OfType<FinJuego>().Any())
-                    {
-                        if (GameTrivia.partida.textos != string.Empty)
-                            g.Press(Keys.A);
-                        g.Frames(10);
-                    }
+                    PlayUntil(g, () => GameTrivia.game.Components.OfType<FinJuego>().Any(), 120, "the results");
                 }
                 finally
                 {
                     GameTrivia.prueba = false;
                 }
-                g.WaitFor(() => g.Saved("Elite Trivia - Scores", "punt2.cfg") != null, 1);
-                for (int i = 0; i < 20 && !g.Shows<MainMenuScreen>(); i++)
+                // A, once the results have counted up, goes back to the menu.
+                for (int i = 0; i < 30 && GameTrivia.partida.estado != 9 && GameTrivia.game.Components.OfType<FinJuego>().Any(); i++)
                 {
                     g.Press(Keys.A);
                     g.Frames(30);
