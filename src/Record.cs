@@ -8,14 +8,15 @@ namespace trivia
 {
     /// <summary>
     /// New-record notice over the single-player results. Fades in, holds, fades out and removes
-    /// itself from the game's components.
+    /// itself from the game's components. UltTurnos is the same notice with its own texts.
     /// </summary>
     public class Record : DrawableGameComponent
     {
         ContentManager content;
         SpriteBatch spriteBatch;
-        SpriteFont fuente;
-        string titulo;
+        SpriteFont fuente, fuenteMini;
+        protected string titulo, texto = string.Empty;
+        protected int altura = 50;
         Color color = new Color(255, 255, 255, 0);
         Color colorSombra = new Color(0, 0, 0, 0);
         int contador = 0;
@@ -30,10 +31,9 @@ namespace trivia
         {
             spriteBatch = new SpriteBatch(GraphicsDevice);
             fuente = content.Load<SpriteFont>("Content/gamefont3");
-            if (GameTrivia.idioma == "es")
-                titulo = "¡Nuevo récord!";
-            else
-                titulo = "New record!";
+            fuenteMini = content.Load<SpriteFont>("Content/gamefont2");
+            if (titulo == null)
+                titulo = GameTrivia.idioma == "es" ? "¡Nuevo récord!" : "New record!";
             base.LoadContent();
         }
 
@@ -66,8 +66,10 @@ namespace trivia
             try
             {
                 spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-                spriteBatch.DrawString(fuente, titulo, new Vector2(643 - fuente.MeasureString(titulo).X / 2, 53), colorSombra);
-                spriteBatch.DrawString(fuente, titulo, new Vector2(640 - fuente.MeasureString(titulo).X / 2, 50), color);
+                spriteBatch.DrawString(fuente, titulo, new Vector2(643 - fuente.MeasureString(titulo).X / 2, altura + 3), colorSombra);
+                spriteBatch.DrawString(fuente, titulo, new Vector2(640 - fuente.MeasureString(titulo).X / 2, altura), color);
+                spriteBatch.DrawString(fuenteMini, texto, new Vector2(642 - fuenteMini.MeasureString(texto).X / 2, altura + 62), colorSombra);
+                spriteBatch.DrawString(fuenteMini, texto, new Vector2(640 - fuenteMini.MeasureString(texto).X / 2, altura + 60), color);
                 spriteBatch.End();
             }
             catch (Exception ex)

@@ -1,37 +1,17 @@
-using System;
-using System.Diagnostics;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace trivia
 {
     /// <summary>
-    /// Notice that the last five rounds have come and that every roll now scores. Fades in, holds,
-    /// fades out and removes itself from the game's components.
+    /// Notice that the last five rounds have come and that every roll now scores: the Record
+    /// notice with its own texts, lower on the screen.
     /// </summary>
-    public class UltTurnos : DrawableGameComponent
+    public class UltTurnos : Record
     {
-        ContentManager content;
-        SpriteBatch spriteBatch;
-        SpriteFont fuente;
-        SpriteFont fuenteMini;
-        string titulo, texto;
-        Color color = new Color(255, 255, 255, 0);
-        Color colorSombra = new Color(0, 0, 0, 0);
-        int contador = 0;
-
         public UltTurnos(Game game)
             : base(game)
         {
-            content = new ContentManager(game.Services);
-        }
-
-        protected override void LoadContent()
-        {
-            spriteBatch = new SpriteBatch(GraphicsDevice);
-            fuente = content.Load<SpriteFont>("Content/gamefont3");
-            fuenteMini = content.Load<SpriteFont>("Content/gamefont2");
+            altura = 200;
             if (GameTrivia.idioma == "es")
             {
                 titulo = "¡Últimas 5 rondas!";
@@ -42,49 +22,6 @@ namespace trivia
                 titulo = "Last 5 rounds!";
                 texto = "From now on every roll scores.";
             }
-            base.LoadContent();
-        }
-
-        protected override void UnloadContent()
-        {
-            content.Unload();
-            base.UnloadContent();
-        }
-
-        public override void Update(GameTime gameTime)
-        {
-            // 51 frames of +5 fade it in, 120 frames hold it, 51 frames of -5 fade it out.
-            contador++;
-            if (contador <= 51)
-                color.A += 5;
-            else if (contador > 171)
-                color.A -= 5;
-            colorSombra.A = color.A;
-
-            if (contador == 222)
-            {
-                Game.Components.Remove(this);
-                Dispose();
-            }
-            base.Update(gameTime);
-        }
-
-        public override void Draw(GameTime gameTime)
-        {
-            try
-            {
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-                spriteBatch.DrawString(fuente, titulo, new Vector2(643 - fuente.MeasureString(titulo).X / 2, 203), colorSombra);
-                spriteBatch.DrawString(fuente, titulo, new Vector2(640 - fuente.MeasureString(titulo).X / 2, 200), color);
-                spriteBatch.DrawString(fuenteMini, texto, new Vector2(642 - fuenteMini.MeasureString(texto).X / 2, 262), colorSombra);
-                spriteBatch.DrawString(fuenteMini, texto, new Vector2(640 - fuenteMini.MeasureString(texto).X / 2, 260), color);
-                spriteBatch.End();
-            }
-            catch (Exception ex)
-            {
-                Debug.WriteLine(ex);
-            }
-            base.Draw(gameTime);
         }
     }
 }

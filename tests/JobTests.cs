@@ -107,7 +107,7 @@ namespace trivia.Tests
                 try
                 {
                     Choose(g, 0);
-                    g.WaitFor(() => g.Shows<LoadingScreen>() || g.Top<unJugador>() != null, 10, "the loading screen");
+                    g.WaitFor(() => GameTrivia.screenManager.GetScreens().Any(s => s is LoadingScreen), 10, "the loading screen");
                     g.WaitFor(() => g.Top<unJugador>() != null && GameTrivia.partida.estado == 4, 90, "the results");
                     g.WaitFor(() => g.Saved("Elite Trivia - Scores", "punt.cfg").Contains("Jugador Uno"), 5, "the saved score");
                     Assert.Contains(GameTrivia.game.Components, c => c is Record);
