@@ -148,7 +148,7 @@ namespace trivia
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
 
             GameTrivia.partida.sacaPertenece = 0;
-            for (int pos = 1; pos <= 40; pos++)
+            for (int pos = 1; pos <= 39; pos++)
             {
                 GameTrivia.casilla[pos].dueno = -1;
             }

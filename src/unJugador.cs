@@ -105,9 +105,9 @@ namespace trivia
             // Stage 0 is the opening fade. Update steps through stages 0 (fade), 1 (countdown
             // video), 2 (questions), 3 (results) and 4 (waiting for A).
             GameTrivia.partida.estado = 0;
-            // Clears the owner of board squares 1 to 40, so no square keeps an owner from an
+            // Clears the owner of board squares 1 to 39, so no square keeps an owner from an
             // earlier game.
-            for (int i = 1; i <= 40; i++)
+            for (int i = 1; i <= 39; i++)
             {
                 GameTrivia.casilla[i].dueno = -1;
             }
