@@ -90,9 +90,10 @@ namespace trivia
             }
             CreaTablero();
 
-            // The screen manager is always the first component.
+            // The screen manager is always the first component, the gamer services the second.
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);
+            Components.Add(new GamerServicesComponent(this));
         }
 
         /// <summary>

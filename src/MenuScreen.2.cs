@@ -58,10 +58,8 @@ namespace trivia
             this.TransitionOnTime = TimeSpan.FromSeconds(0.5);
 
             content = new ContentManager(screenManager.Game.Services);
-            // Removes game components from index 3 upward before loading new screens. Removing
-            // while indexing forward skips every other item, because each removal shifts the later
-            // items down.
-            for (int i = 3; i < GameTrivia.game.Components.Count; i++)
+            // Removes game components from index 3 upward before loading new screens.
+            for (int i = GameTrivia.game.Components.Count - 1; i >= 3; i--)
             {
                 GameTrivia.game.Components.RemoveAt(i);
             }

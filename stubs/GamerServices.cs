@@ -4,7 +4,8 @@
 // - the game always runs as the trial (IsTrialMode); only a test sets SimulateTrialMode = false;
 // - no purchase can be made: ShowMarketplace always throws GamerPrivilegeException;
 // - nobody is signed in: Gamer.SignedInGamers[index] is null;
-// - the storage device selector completes at once with the one local StorageDevice.
+// - the storage device selector completes at once with the one local StorageDevice;
+// - GamerServicesComponent, the component a game registers for these services, does nothing.
 using System;
 using System.Threading;
 using Microsoft.Xna.Framework.Graphics;
@@ -52,6 +53,12 @@ namespace Microsoft.Xna.Framework.GamerServices
             public bool CompletedSynchronously => true;
             public bool IsCompleted => true;
         }
+    }
+
+    /// <summary>The game's gamer services component: there are no services here to pump, so it only holds its place.</summary>
+    public class GamerServicesComponent : GameComponent
+    {
+        public GamerServicesComponent(Game game) : base(game) { }
     }
 
     /// <summary>Thrown when a gamer may not do what was asked (here: buy the game).</summary>

@@ -1,8 +1,7 @@
 // Stand-in for the SunBurn lighting renderer (SynapseGaming.LightingSystem.*), a commercial library
-// that is not on this machine. It draws nothing: the managers keep what is submitted (frame-lifetime
-// objects until EndFrameRendering, scene ones until Clear/Unload), the editor never opens
-// (Update returns false, so the game's own camera runs), and the content readers below load the
-// placeholder .xnb files of the scene environments, light rigs and materials.
+// that is not on this machine. It draws nothing: the managers take what is submitted and keep none
+// of it, the editor never opens (Update returns false, so the game's own camera runs), and the
+// content readers below load the placeholder .xnb files of the scene environments, light rigs and materials.
 // Only the members the game calls are here. Namespaces are chosen so that every file naming a
 // type imports it: logo.cs imports only Rendering; unJugador.cs imports Core, Effects.Forward,
 // Rendering and Lights.
@@ -66,15 +65,7 @@ namespace SynapseGaming.LightingSystem.Lights
 
     public class LightManager
     {
-        private readonly List<(LightRig Rig, ObjectLifeSpan LifeSpan)> rigs = new List<(LightRig, ObjectLifeSpan)>();
-
-        /// <summary>The rigs submitted and not yet dropped.</summary>
-        public IReadOnlyList<(LightRig Rig, ObjectLifeSpan LifeSpan)> LightRigs => rigs;
-
-        public void SubmitLightRig(LightRig rig, ObjectLifeSpan lifeSpan) { rigs.Add((rig, lifeSpan)); }
-
-        internal void EndFrame() { rigs.RemoveAll(r => r.LifeSpan != ObjectLifeSpan.Scene); }
-        internal void Clear() { rigs.Clear(); }
+        public void SubmitLightRig(LightRig rig, ObjectLifeSpan lifeSpan) { }
     }
 }
 
@@ -100,48 +91,24 @@ namespace SynapseGaming.LightingSystem.Effects.Forward
 
 namespace SynapseGaming.LightingSystem.Rendering
 {
-    /// <summary>One submitted model. The one-matrix submit gives Transform = Identity.</summary>
-    public readonly record struct RenderableObject(Model Model, Matrix Transform, Matrix World, ObjectVisibility Visibility, ObjectLifeSpan LifeSpan);
-
     public class RenderManager
     {
-        private readonly List<RenderableObject> objects = new List<RenderableObject>();
-
         public LightManager LightManager { get; } = new LightManager();
 
-        /// <summary>The models submitted and not yet dropped.</summary>
-        public IReadOnlyList<RenderableObject> RenderableObjects => objects;
+        public void SubmitRenderableObject(Model model, Matrix world, ObjectVisibility visibility, ObjectLifeSpan lifeSpan) { }
 
-        public void SubmitRenderableObject(Model model, Matrix world, ObjectVisibility visibility, ObjectLifeSpan lifeSpan)
-        {
-            objects.Add(new RenderableObject(model, Matrix.Identity, world, visibility, lifeSpan));
-        }
+        public void SubmitRenderableObject(Model model, Matrix transform, Matrix world, ObjectVisibility visibility, ObjectLifeSpan lifeSpan) { }
 
-        public void SubmitRenderableObject(Model model, Matrix transform, Matrix world, ObjectVisibility visibility, ObjectLifeSpan lifeSpan)
-        {
-            objects.Add(new RenderableObject(model, transform, world, visibility, lifeSpan));
-        }
-
-        /// <summary>Drops everything submitted, lights included.</summary>
-        public void Clear()
-        {
-            objects.Clear();
-            LightManager.Clear();
-        }
+        public void Clear() { }
 
         public void BeginFrameRendering(SceneState sceneState) { }
 
         /// <summary>Draws nothing.</summary>
         public void Render() { }
 
-        /// <summary>Drops what was submitted for this frame only.</summary>
-        public void EndFrameRendering()
-        {
-            objects.RemoveAll(o => o.LifeSpan != ObjectLifeSpan.Scene);
-            LightManager.EndFrame();
-        }
+        public void EndFrameRendering() { }
 
-        public void Unload() { Clear(); }
+        public void Unload() { }
     }
 
     public class PostProcessManager

@@ -72,14 +72,14 @@ namespace trivia.Tests
             GameTrivia.tiempoTecla = 0;
             GameTrivia.pausa = false;
             GameTrivia.noCompra = false;
+            GameTrivia.music = GameTrivia.vibra = GameTrivia.ayudaEnPantalla = true;
             games.Add(() =>
             {
                 try
                 {
                     Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
-                    using (game = new GameTrivia())
+                    using (game = new CheckedGame(this))
                     {
-                        game.Components.Add(new Checker(game, this));
                         game.Run();
                     }
                 }
@@ -106,13 +106,17 @@ namespace trivia.Tests
             }, 30, "the game window");
         }
 
-        class Checker : GameComponent
+        /// <summary>
+        /// The game itself, running the checks at the start of each update, before its components,
+        /// so a key is seen before a screen sleeps on it. It adds no component of its own.
+        /// </summary>
+        class CheckedGame : GameTrivia
         {
-            GameRunner runner;
-            // It updates first, so a key is seen before a screen sleeps on it.
-            public Checker(Game game, GameRunner runner) : base(game) { this.runner = runner; UpdateOrder = int.MinValue; }
+            readonly GameRunner runner;
 
-            public override void Update(GameTime gameTime)
+            public CheckedGame(GameRunner runner) { this.runner = runner; }
+
+            protected override void Update(GameTime gameTime)
             {
                 lock (runner.gate)
                 {
@@ -126,6 +130,7 @@ namespace trivia.Tests
                         Monitor.PulseAll(runner.gate);
                     }
                 }
+                base.Update(gameTime);
             }
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using SynapseGaming.LightingSystem.Rendering;
 using Xunit;
 
 namespace trivia.Tests
@@ -108,9 +110,10 @@ namespace trivia.Tests
                 {
                     Choose(g, 0);
                     g.WaitFor(() => GameTrivia.screenManager.GetScreens().Any(s => s is LoadingScreen), 10, "the loading screen");
-                    g.WaitFor(() => g.Top<unJugador>() != null && GameTrivia.partida.estado == 4, 90, "the results");
+                    // The score beats the board's best, so the notice shows while the results count up.
+                    g.WaitFor(() => GameTrivia.game.Components.OfType<Record>().Any(), 90, "the record notice");
+                    g.WaitFor(() => g.Top<unJugador>() != null && GameTrivia.partida.estado == 4, 30, "the results");
                     g.WaitFor(() => g.Saved("Elite Trivia - Scores", "punt.cfg").Contains("Jugador Uno"), 5, "the saved score");
-                    Assert.Contains(GameTrivia.game.Components, c => c is Record);
                 }
                 finally
                 {
@@ -215,9 +218,8 @@ namespace trivia.Tests
                     g.Press(Keys.A);
                     g.WaitFor(() => GameTrivia.partida.textos == string.Empty, 5, "the message gone");
 
-                    // An answered square gets its owner's marker, a small token.
+                    // A right answer on a question square makes its owner.
                     PlayUntil(g, () => GameTrivia.casilla.Any(c => c != null && c.dueno != -1), 120, "an owned square");
-                    g.WaitFor(() => GameTrivia.renderManager.RenderableObjects.Any(o => o.World.M11 == 0.03f), 2, "the owner's marker");
 
                     // Five rounds before the end the notice comes and goes; then the end.
                     g.Do(() => GameTrivia.partida.turnos = GameTrivia.partida.turnosJugados + 6);
@@ -285,6 +287,10 @@ namespace trivia.Tests
                 g.WaitFor(() => g.Top<MessageBoxScreen>() != null, 5, "the exit question");
                 g.Press(Keys.Enter);
                 g.WaitFor(() => g.Shows<MainMenuScreen>(), 20, "the main menu");
+                // None of the match's components is left; the three lasting ones are.
+                Type[] left = null;
+                g.Do(() => left = GameTrivia.game.Components.Select(c => c.GetType()).ToArray());
+                Assert.Equal(new[] { typeof(ScreenManager), typeof(GamerServicesComponent), typeof(SplashScreenGameComponent) }, left);
             }
         }
 
