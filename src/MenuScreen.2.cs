@@ -100,6 +100,11 @@ namespace trivia
 
             base.LoadContent();
         }
+
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
         
         /// <summary>
         /// Activates the loading screen.
@@ -149,10 +154,6 @@ namespace trivia
                 // long frame, and that it should not try to catch up.
                 ScreenManager.Game.ResetElapsedTime();
             }
-            // This second call runs with focus and uncovered flags forced to false, so the screen
-            // stays active even after another screen has been added.
-            base.Update(gameTime, false, false);
-            
         }
 
         /// <summary>
@@ -187,14 +188,14 @@ namespace trivia
 
                 // The background alpha is random each frame, from 1 to 199, which makes it flicker
                 // while loading.
-                color = new Color(255f, 255f, 255f, (float)rand.Next(1, 200));
+                color = new Color(255, 255, 255, rand.Next(1, 200));
 
                 ScreenManager.SpriteBatch.Begin();
 
                 ScreenManager.SpriteBatch.Draw(fondo, Vector2.Zero, color);
 
-                // The loading text overlay is drawn only in Spanish.
-                if (GameTrivia.idioma == "es")
+                // The loading text overlay is drawn in Spanish, and in the trial in English too.
+                if (GameTrivia.idioma == "es" || Guide.IsTrialMode)
                 {
                     ScreenManager.SpriteBatch.Draw(textoCargando, new Vector2(220, 454), Color.White);
                 }

@@ -200,11 +200,18 @@ namespace trivia
 
                 // Convert the object to XML data and put it in the stream
                 FileStream stream = File.Open(filePath, FileMode.Create);
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
-                serializer.Serialize(stream, data);
-                stream.Close();
+                try
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
+                    serializer.Serialize(stream, data);
+                }
+                finally
+                {
+                    stream.Close();
 
-                container.Dispose();
+                    container.Dispose();
+                }
+
             }
             catch (Exception)
             {

@@ -32,8 +32,8 @@ namespace trivia
         {
             IsPopup = true;
             fondo=1;
-            // Both boards are read when the screen is built. When a file is missing, the static
-            // arrays keep whatever values they held before.
+            // Both boards are read when the screen is built. When a file is missing or can't be
+            // read, the static arrays keep whatever values they held before.
             Carga(GameTrivia.device);
             Carga2(GameTrivia.device);
         }
@@ -177,16 +177,26 @@ namespace trivia
             else
             {
                 FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
+                try
+                {
+                    // Read the data from the file
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
+                    SaveGameData2 data = (SaveGameData2)serializer.Deserialize(stream);
 
-                // Read the data from the file
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
-                SaveGameData2 data = (SaveGameData2)serializer.Deserialize(stream);
-
-                nombres = data.lista;
-                puntos = data.puntis;
-
-                stream.Close();
-                container.Dispose();
+                    nombres = data.lista;
+                    puntos = data.puntis;
+                }
+                catch (Exception e)
+                {
+                    // A file that can't be read leaves the board as it was.
+                    System.Diagnostics.Debug.WriteLine("ERROR CARGA: " + e);
+                    return;
+                }
+                finally
+                {
+                    stream.Close();
+                    container.Dispose();
+                }
 
                 // Array.Sort orders both arrays by ascending score, keeping each name paired with
                 // its score; reversing both then gives highest score first. Both arrays must be
@@ -215,18 +225,23 @@ namespace trivia
                 }
 
                 FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
+                try
+                {
+                    // Read the data from the file
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
+                    SaveGameData2 data = (SaveGameData2)serializer.Deserialize(stream);
 
-                // Read the data from the file
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
-                SaveGameData2 data = (SaveGameData2)serializer.Deserialize(stream);
+                    // This reads lista2 and puntis2 from punt2.cfg, while the first board reads lista
+                    // and puntis from punt.cfg with the same struct type.
+                    nombres2 = data.lista2;
+                    puntos2 = data.puntis2;
+                }
+                finally
+                {
+                    stream.Close();
+                    container.Dispose();
+                }
 
-                // This reads lista2 and puntis2 from punt2.cfg, while the first board reads lista
-                // and puntis from punt.cfg with the same struct type.
-                nombres2 = data.lista2;
-                puntos2 = data.puntis2;
-
-                stream.Close();
-                container.Dispose();
 
                 // Same pairing rule as the first board: sort by score ascending while moving names
                 // along, then reverse both so index 0 holds the top score.

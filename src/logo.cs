@@ -63,6 +63,7 @@ namespace trivia
             // Disposing the player also tears down the renderer and lighting state through the
             // shared game fields.
             videoplayer.Dispose();
+            content.Unload();
             GameTrivia.renderManager.Unload();
             GameTrivia.lightingSystemManager.Unload();
             GameTrivia.environment = null;
@@ -109,8 +110,8 @@ namespace trivia
         public override void Draw(GameTime gameTime)
         {
 
-            // A new SpriteBatch is created on every draw.
-            SpriteBatch spriteBatch = new SpriteBatch(this.ScreenManager.GraphicsDevice);
+            // The screen manager's SpriteBatch is used, rather than a new one every draw.
+            SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
             this.ScreenManager.GraphicsDevice.Clear(Color.Black);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 

@@ -396,19 +396,22 @@ namespace trivia
 
                 // Open the file, creating or overwriting it.
                 FileStream stream = File.Open(filename, FileMode.Create);
+                try
                 {
                     // Convert the object to XML data and put it in the stream.
                     XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
                     // SaveGameData is serialized as XML. Its field names are the element names in
                     // the stored file, so renaming them breaks loading of existing saves.
                     serializer.Serialize(stream, data);
-
+                }
+                finally
+                {
                     // Close the file.
                     stream.Close();
-                }
 
-                // Dispose the container, to commit changes.
-                container.Dispose();
+                    // Dispose the container, to commit changes.
+                    container.Dispose();
+                }
             }
             catch (Exception)
             {
@@ -439,6 +442,7 @@ namespace trivia
                 FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
 
                 // Convert the file back to a SaveGame.
+                try
                 {
                     XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
                     SaveGameData data = (SaveGameData)serializer.Deserialize(stream);
@@ -451,11 +455,15 @@ namespace trivia
                     GameTrivia.partida.fallo4 = data.penitencia4;
 
                     Debug.WriteLine("FALLO 1: " + data.penitencia1);
+                }
+                finally
+                {
                     // Close the file.
                     stream.Close();
+
+                    container.Dispose();
                 }
 
-                container.Dispose();
             }
             catch (Exception)
             {

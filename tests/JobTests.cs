@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -97,6 +98,13 @@ namespace trivia.Tests
                 Assert.All(PuntMenuScreen.nombres2, n => Assert.Equal("--------", n));
                 g.Press(Keys.Escape);
                 g.WaitFor(() => g.Top<MainMenuScreen>() != null, 5, "the menu again");
+                // An unreadable score file leaves the board as it was, and is closed again.
+                string punt = Path.Combine(g.DataFolder, "trivia", "Elite Trivia - Scores", "punt.cfg");
+                File.WriteAllText(punt, string.Empty);
+                g.Press(Keys.Enter);
+                g.WaitFor(() => g.Top<PuntMenuScreen>() != null, 5, "the scores with an unreadable file");
+                Assert.Equal(10, PuntMenuScreen.nombres.Length);
+                using (File.Open(punt, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
             }
         }
 
