@@ -191,11 +191,25 @@ namespace trivia
                             {
                                 if (GameTrivia.idioma == "es")
                                 {
-                                    texto = "Pulsa A para lanzar. Si sale un\nasterisco, perderás el turno o\ntirarás de nuevo.";
+                                    if (GameTrivia.bigButton)
+                                    {
+                                        texto = "Pulsa el botón para lanzar. Si sale\nun asterisco, perderás el turno o\ntirarás de nuevo.";
+                                    }
+                                    else
+                                    {
+                                        texto = "Pulsa A para lanzar. Si sale un\nasterisco, perderás el turno o\ntirarás de nuevo.";
+                                    }
                                 }
                                 else
                                 {
-                                    texto = "Pres A to throw. If you get an\nasterisk, you lose your turn or\nyou throw again.";
+                                    if (GameTrivia.bigButton)
+                                    {
+                                        texto = "Press BigButton to throw. If you\nget an asterisk, you'll lose your turn\nor you'll throw again.";
+                                    }
+                                    else
+                                    {
+                                        texto = "Pres A to throw. If you get an\nasterisk, you lose your turn or\nyou throw again.";
+                                    }
                                 }
                             }
                             break;

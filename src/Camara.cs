@@ -173,12 +173,12 @@ namespace trivia
             Vector2 playerMove = GameTrivia.casilla[GameTrivia.player[GameTrivia.partida.turno].Casilla].posicion;
 
             
-            // The step is the gap between the camara argument and the square, divided by
-            // velocidad. It does not shrink as the camera closes in.
+            // The step is the gap between the camara argument and the target, divided by
+            // velocidad, so it shrinks as the camera closes in.
             camaraMove.X = (camara.X -  playerMove.X) / velocidad;
             if(camaraMove.X<0){camaraMove.X=camaraMove.X*(-1);}
             
-            camaraMove.Z = (camara.Z - playerMove.Y) / velocidad;
+            camaraMove.Z = (camara.Z - (playerMove.Y + 30)) / velocidad;
             if(camaraMove.Z<0){camaraMove.Z=camaraMove.Z*(-1);}
 
             camaraMove.Y = (camara.Y - 32) / velocidad;

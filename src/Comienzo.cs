@@ -86,6 +86,7 @@ namespace trivia
         protected override void UnloadContent()
         {
             this.comienza.Dispose();
+            if (this.spriteBatch != null) this.spriteBatch.Dispose();
             this.content.Unload();
         }
 

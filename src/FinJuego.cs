@@ -433,14 +433,15 @@ namespace trivia
                 if (GameTrivia.player[0].Activo)
                 {
                     spriteBatch.Draw(GameTrivia.player[0].Imagen, pos[pos2], colorProvisional);
-                    // The bar width is paso times how far the row alpha has risen past 155, so the
-                    // bar grows in step with the count-up.
-                    recta[pos2] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[0] * (colorProvisional.A - 155)), 22);
+                    // The bar width is paso times how far the row alpha has risen past 155 (none
+                    // before), so the bar grows in step with the count-up. Each slot keeps its own
+                    // bar, drawn in its colour, in the row the player is shown in.
+                    recta[0] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[0] * Math.Max(0, colorProvisional.A - 155)), 22);
                     
                     // Counters below zero are not drawn.
                     if (estado > 0 && p1 >= 0)
                     {
-                        spriteBatch.DrawString(granfont, Math.Round(p1).ToString(), new Vector2(recta[pos2].Right+10, recta[pos2].Y - 7), Color.White);
+                        spriteBatch.DrawString(granfont, Math.Round(p1).ToString(), new Vector2(recta[0].Right+10, recta[0].Y - 7), Color.White);
                         // Each number is drawn once in black one pixel down and to the right, then
                         // in white on top, which gives it a drop shadow.
                         spriteBatch.DrawString(gameFont, Math.Round(pb1).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
@@ -452,11 +453,11 @@ namespace trivia
                 }
                 if (GameTrivia.player[1].Activo)
                 {
-                    recta[pos2] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[1] * (colorProvisional.A - 155)), 22);
+                    recta[1] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[1] * Math.Max(0, colorProvisional.A - 155)), 22);
                     spriteBatch.Draw(GameTrivia.player[1].Imagen, pos[pos2], colorProvisional);
                     if (estado > 0 && p2 >= 0)
                     {
-                        spriteBatch.DrawString(granfont, Math.Round(p2).ToString(), new Vector2(recta[pos2].Right + 10, recta[pos2].Y - 7), Color.White);
+                        spriteBatch.DrawString(granfont, Math.Round(p2).ToString(), new Vector2(recta[1].Right + 10, recta[1].Y - 7), Color.White);
                         spriteBatch.DrawString(gameFont, Math.Round(pb2).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
                         spriteBatch.DrawString(gameFont, Math.Round(pb2).ToString(), new Vector2(pos[pos2].X - 63, pos[pos2].Y + 20), Color.White);
                         spriteBatch.DrawString(gameFont, Math.Round(pm2).ToString(), new Vector2(pos[pos2].X - 24, pos[pos2].Y + 21), Color.Black);
@@ -466,11 +467,11 @@ namespace trivia
                 }
                 if (GameTrivia.player[2].Activo)
                 {
-                    recta[pos2] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[2] * (colorProvisional.A - 155)), 22);
+                    recta[2] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[2] * Math.Max(0, colorProvisional.A - 155)), 22);
                     spriteBatch.Draw(GameTrivia.player[2].Imagen, pos[pos2], colorProvisional);
                     if (estado > 0 && p3 >= 0)
                     {
-                        spriteBatch.DrawString(granfont, Math.Round(p3).ToString(), new Vector2(recta[pos2].Right + 10, recta[pos2].Y - 7), Color.White);
+                        spriteBatch.DrawString(granfont, Math.Round(p3).ToString(), new Vector2(recta[2].Right + 10, recta[2].Y - 7), Color.White);
                         spriteBatch.DrawString(gameFont, Math.Round(pb3).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
                         spriteBatch.DrawString(gameFont, Math.Round(pb3).ToString(), new Vector2(pos[pos2].X - 63, pos[pos2].Y + 20), Color.White);
                         spriteBatch.DrawString(gameFont, Math.Round(pm3).ToString(), new Vector2(pos[pos2].X - 24, pos[pos2].Y + 21), Color.Black);
@@ -480,11 +481,11 @@ namespace trivia
                 }
                 if (GameTrivia.player[3].Activo)
                 {
-                    recta[pos2] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[3] * (colorProvisional.A - 155)), 22);
+                    recta[3] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[3] * Math.Max(0, colorProvisional.A - 155)), 22);
                     spriteBatch.Draw(GameTrivia.player[3].Imagen, pos[pos2], colorProvisional);
                     if (estado > 0 && p4 >= 0)
                     {
-                        spriteBatch.DrawString(granfont, Math.Round(p4).ToString(), new Vector2(recta[pos2].Right + 10, recta[pos2].Y - 7), Color.White);
+                        spriteBatch.DrawString(granfont, Math.Round(p4).ToString(), new Vector2(recta[3].Right + 10, recta[3].Y - 7), Color.White);
                         spriteBatch.DrawString(gameFont, Math.Round(pb4).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
                         spriteBatch.DrawString(gameFont, Math.Round(pb4).ToString(), new Vector2(pos[pos2].X - 63, pos[pos2].Y + 20), Color.White);
                         spriteBatch.DrawString(gameFont, Math.Round(pm4).ToString(), new Vector2(pos[pos2].X - 24, pos[pos2].Y + 21), Color.Black);
@@ -545,12 +546,15 @@ namespace trivia
                 }
                 //open game file
                 FileStream fileStream = File.Open(filename, FileMode.Open,FileAccess.Read);
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
-                SaveGameData2 data = (SaveGameData2)serializer.Deserialize(fileStream);
-                nombres = data.lista2;
-                puntos = data.puntis2;
-                fileStream.Close();
-                container.Dispose();
+                try {
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
+                    SaveGameData2 data = (SaveGameData2)serializer.Deserialize(fileStream);
+                    nombres = data.lista2;
+                    puntos = data.puntis2;
+                } finally {
+                    fileStream.Close();
+                    container.Dispose();
+                }
                 // Names are sorted together with their scores, then both arrays are reversed, so
                 // index 0 holds the highest stored score.
                 Array.Sort(puntos, nombres);
@@ -612,11 +616,14 @@ namespace trivia
                 string filename = Path.Combine(container.Path, "punt2.cfg");
                 //creo fichero
                 FileStream fileStream = File.Open(filename, FileMode.Create);
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
-                serializer.Serialize(fileStream, data);
-                fileStream.Close();
+                try {
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData2));
+                    serializer.Serialize(fileStream, data);
+                } finally {
+                    fileStream.Close();
+                    container.Dispose();
+                }
                 Debug.WriteLine("Fichero puntuaciones creado");
-                container.Dispose();
 
     
             } catch (Exception) {

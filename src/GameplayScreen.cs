@@ -184,10 +184,9 @@ namespace trivia
                 }
                 
             }
-            // RemoveAt shifts later components down while i still grows, so one pass skips every
-            // other entry. The second pass removes more of them. The first three components are
-            // always kept.
-            for (int i = 3; i < ScreenManager.Game.Components.Count; i++)
+            // Walking back from the last component down to index 3 removes every one, so the
+            // second pass finds none left. The first three components are always kept.
+            for (int i = ScreenManager.Game.Components.Count - 1; i >= 3; i--)
             {
                 try
                 {
@@ -198,7 +197,7 @@ namespace trivia
                     Debug.WriteLine(e);
                 }
             }
-            for (int i = 3; i < ScreenManager.Game.Components.Count; i++)
+            for (int i = ScreenManager.Game.Components.Count - 1; i >= 3; i--)
             {
                 try
                 {
@@ -458,6 +457,9 @@ namespace trivia
             interfaz.Dispose();
             ayudaPant.Dispose();
             mapa.Dispose();
+            luces.Dispose();
+            listapregs.Dispose();
+            pasaturno.Dispose();
             for (int i = 1; i <= 40; i++)
             {
                 dueno[i].Dispose();
@@ -617,7 +619,7 @@ namespace trivia
                     break;
 
                 case 7: //explotaCambio roba
-                    explosionCambio(gameTime);
+                    // The swap and steal animation advances in Draw, where it is drawn.
                     GameTrivia.camara.vuelve();
                     if (GameTrivia.partida.otroPlayer > 0)
                     { //si el comodín es roba, se resta y se incrementa a la vez
@@ -662,12 +664,12 @@ namespace trivia
                         ScreenManager.Game.Components.Remove(dueno[j]);
                     }
 
-                    for (int i = 3; i < ScreenManager.Game.Components.Count; i++)
+                    for (int i = ScreenManager.Game.Components.Count - 1; i >= 3; i--)
                     {
                         ScreenManager.Game.Components.RemoveAt(i);
                     }
 
-                    for (int i = 3; i < ScreenManager.Game.Components.Count; i++)
+                    for (int i = ScreenManager.Game.Components.Count - 1; i >= 3; i--)
                     {
                         GameTrivia.game.Components.RemoveAt(i);
                     }
@@ -687,7 +689,8 @@ namespace trivia
 			
         // update editor, if enabled. if the editor intercepts input, it returns true (ie. this is typically used to
         // simulate loss of focus to the main game while editing.)
-        if (GameTrivia.editor.Update(gameTime, ref view, false))
+        bool editando = GameTrivia.editor.Update(gameTime, ref view, false);
+        if (editando)
         {
             // camera locks to editor, safe to prevent update
         }
@@ -704,8 +707,8 @@ namespace trivia
                 }
         }
 
-		// ensure camera manipulations are completed.
-        if (IsActive)
+		// ensure camera manipulations are completed, unless the editor holds the camera.
+        if (IsActive && !editando)
         {
              if (GameTrivia.partida.estado != 100)
              {
@@ -1013,7 +1016,7 @@ namespace trivia
             {
                 // On Xbox the keyboard test does nothing unless a keyboard is attached; the pause
                 // request mainly comes from the pad.
-                if (input.IsPauseGame(ControllingPlayer) || Keyboard.GetState().IsKeyDown(Keys.Enter))
+                if (input.IsPauseGame(ControllingPlayer) || Keyboard.GetState().IsKeyDown(Keys.Enter) || gamePadDisconnected)
                 {
 
                     // Vibration is stopped on all four pads before pausing, so the motors do not
@@ -1204,11 +1207,11 @@ namespace trivia
 
                         }
 
-                        // A new owner marker component is built for the claimed square and
-                        // registered with the game.
+                        // The square's old marker is removed, and a new owner marker component is
+                        // built for the claimed square and registered with the game.
+                        ScreenManager.Game.Components.Remove(dueno[GameTrivia.player[GameTrivia.partida.turno].Casilla]);
                         dueno[GameTrivia.player[GameTrivia.partida.turno].Casilla] = new duenos(ScreenManager.Game);
                         dueno[GameTrivia.player[GameTrivia.partida.turno].Casilla].queCasilla = GameTrivia.player[GameTrivia.partida.turno].Casilla;
-                        ScreenManager.Game.Components.Remove(dueno[GameTrivia.player[GameTrivia.partida.turno].Casilla]);
                         ScreenManager.Game.Components.Add(dueno[GameTrivia.player[GameTrivia.partida.turno].Casilla]);
                     }
                     else if (GameTrivia.casilla[GameTrivia.player[GameTrivia.partida.turno].Casilla].dueno != GameTrivia.partida.turno)
@@ -1756,13 +1759,13 @@ namespace trivia
             for (int i = 1; i <= 40; i++)
             {
                 // **** esta parte comprueba los propietarios de las casillas
-                if (!ScreenManager.Game.Components.Contains(dueno[i]))
+                if (ScreenManager.Game.Components.Contains(dueno[i]))
                 {
                     ScreenManager.Game.Components.Remove(dueno[i]);
                 }
                     
-                    // A fresh owner marker is created for each owned square on every call. Free
-                    // squares get no new marker.
+                    // The old marker is removed, and a fresh one is created for each owned
+                    // square on every call. Free squares get no new marker.
                     if (GameTrivia.casilla[i].dueno != -1)
                     {
                         dueno[i] = new duenos(ScreenManager.Game);

@@ -161,7 +161,8 @@ namespace trivia
         public override void Draw(GameTime gameTime)
         {
             // The SpriteBatch is created lazily on the first Draw, once the graphics device from
-            // GameTrivia is available, and then reused.
+            // GameTrivia is available, and then reused; a draw that fails drops it, since it may
+            // be left begun.
             if (spriteBatch == null)
                 spriteBatch = new SpriteBatch(GameTrivia.graphics.GraphicsDevice);
             try
@@ -192,7 +193,7 @@ namespace trivia
                     if (GameTrivia.partida.turno != 0 && GameTrivia.player[0].Activo)
                     {
                         //medimos el texto para saber el tamaño y poder ajustarlo a la posición
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[0].Nombre);
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[0].Nombre);
                         //dibujamos el texto
                         //hacemos el borde
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[0].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
@@ -205,7 +206,7 @@ namespace trivia
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[0].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[0].Nombre, new Vector2(posi[ii].X - tamanoOtra.X / 2, posi[ii].Y), Color.White);
                         //medimos y dibujamos los puntos
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[0].Puntos.ToString());
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[0].Puntos.ToString());
                         // Points are centred 92 px to the right of the name's anchor. Example: at
                         // posi x=436 with a score 20 px wide, the white copy starts at 436 + 92 -
                         // 10 = 518.
@@ -225,7 +226,7 @@ namespace trivia
                     if (GameTrivia.partida.turno != 1 && GameTrivia.player[1].Activo)
                     {
                         //medimos el texto para saber el tamaño y poder ajustarlo a la posición
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[1].Nombre);
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[1].Nombre);
                         //dibujamos el texto
                         //hacemos el borde
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[1].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
@@ -238,7 +239,7 @@ namespace trivia
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[1].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[1].Nombre, new Vector2(posi[ii].X - tamanoOtra.X / 2, posi[ii].Y), Color.White);
                         //medimos y dibujamos los puntos
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[1].Puntos.ToString());
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[1].Puntos.ToString());
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[1].Puntos.ToString(), new Vector2(posi[ii].X + 92 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[1].Puntos.ToString(), new Vector2(posi[ii].X + 92 + 1 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[1].Puntos.ToString(), new Vector2(posi[ii].X + 92 + 1 - tamanoOtra.X / 2, posi[ii].Y), Color.Black);
@@ -255,7 +256,7 @@ namespace trivia
                     if (GameTrivia.partida.turno != 2 && GameTrivia.player[2].Activo)
                     {
                         //medimos el texto para saber el tamaño y poder ajustarlo a la posición
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[2].Nombre);
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[2].Nombre);
                         //dibujamos el texto
                         //hacemos el borde
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[2].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
@@ -268,7 +269,7 @@ namespace trivia
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[2].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[2].Nombre, new Vector2(posi[ii].X - tamanoOtra.X / 2, posi[ii].Y), Color.White);
                         //medimos y dibujamos los puntos
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[2].Puntos.ToString());
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[2].Puntos.ToString());
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[2].Puntos.ToString(), new Vector2(posi[ii].X + 92 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[2].Puntos.ToString(), new Vector2(posi[ii].X + 92 + 1 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[2].Puntos.ToString(), new Vector2(posi[ii].X + 92 + 1 - tamanoOtra.X / 2, posi[ii].Y), Color.Black);
@@ -285,7 +286,7 @@ namespace trivia
                     if (GameTrivia.partida.turno != 3 && GameTrivia.player[3].Activo)
                     {
                         //medimos el texto para saber el tamaño y poder ajustarlo a la posición
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[3].Nombre);
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[3].Nombre);
                         //dibujamos el texto
                         //hacemos el borde
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[3].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
@@ -298,7 +299,7 @@ namespace trivia
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[3].Nombre, new Vector2(posi[ii].X - 1 - tamanoOtra.X / 2, posi[ii].Y), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[3].Nombre, new Vector2(posi[ii].X - tamanoOtra.X / 2, posi[ii].Y), Color.White);
                         //medimos y dibujamos los puntos
-                        tamanoOtra = fuente.MeasureString(GameTrivia.player[3].Puntos.ToString());
+                        tamanoOtra = fuenteMini.MeasureString(GameTrivia.player[3].Puntos.ToString());
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[3].Puntos.ToString(), new Vector2(posi[ii].X + 92 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[3].Puntos.ToString(), new Vector2(posi[ii].X + 92 + 1 - tamanoOtra.X / 2, posi[ii].Y - 1), Color.Black);
                         spriteBatch.DrawString(fuenteMini, GameTrivia.player[3].Puntos.ToString(), new Vector2(posi[ii].X + 92 + 1 - tamanoOtra.X / 2, posi[ii].Y), Color.Black);
@@ -453,6 +454,8 @@ namespace trivia
             catch (Exception e)
             {
                 Debug.WriteLine(e);
+                spriteBatch.Dispose();
+                spriteBatch = null;
             }
         }
             

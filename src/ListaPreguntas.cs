@@ -137,9 +137,9 @@ namespace trivia
 
         public override void Update(GameTime gameTime)
         {
-            // cuenta is raised by each question change, so the next frame after a change reloads a
-            // freshly chosen file, and later questions come from that new file.
-            if (cuenta >= 1)
+            // cuenta is raised by each question change, so the next change first reloads a
+            // freshly chosen file, and its question comes from that new file.
+            if (cuenta >= 1 && GameTrivia.cambiaPregunta)
             {
                 cuenta = 0;
                 mapLines = null;

@@ -127,12 +127,12 @@ namespace trivia
 
                     if (GameTrivia.player[jugador].respuestasBien > 0)
                     {
-                        // Integer division happens before the value is stored as a float. For
-                        // example, 25 points over 2 right answers gives 12, not 12.5.
-                        ratio = GameTrivia.player[jugador].Puntos / GameTrivia.player[jugador].respuestasBien;
+                        // The division is done in floats. For example, 25 points over 2 right
+                        // answers gives 12.5.
+                        ratio = (float)GameTrivia.player[jugador].Puntos / GameTrivia.player[jugador].respuestasBien;
                         // The divisor counts all answers, so this is points per answer, although
                         // the label says per wrong.
-                        ratio2 = GameTrivia.player[jugador].Puntos / (GameTrivia.player[jugador].respuestasBien + GameTrivia.player[jugador].respuestasMal);
+                        ratio2 = (float)GameTrivia.player[jugador].Puntos / (GameTrivia.player[jugador].respuestasBien + GameTrivia.player[jugador].respuestasMal);
                         if (GameTrivia.idioma != "es")
                         {
                             texto = texto + "\nP. per right: " + ratio.ToString();

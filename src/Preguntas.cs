@@ -281,7 +281,8 @@ namespace trivia
 
                             // Each face button picks the answer in one slot; lugarBuena holds the
                             // slot of the right answer, 1 for X, 2 for B, 3 for Y and 4 for A.
-                            // Only the first press counts, since escogido blocks further input.
+                            // Only the first button found pressed counts, in the order X, B, Y, A;
+                            // escogido then blocks further input.
                             if (GameTrivia.tecla.teclaX(gameTime))
                             {
                                 if (tic.IsPlaying)
@@ -315,7 +316,7 @@ namespace trivia
                             }
 
 
-                            if (GameTrivia.tecla.teclaB(gameTime))
+                            else if (GameTrivia.tecla.teclaB(gameTime))
                             {
                                 if (tic.IsPlaying)
                                 {
@@ -350,7 +351,7 @@ namespace trivia
 
                             // GameTrivia.prueba also selects slot 3 automatically without a button
                             // press.
-                            if (GameTrivia.tecla.teclaY(gameTime) || GameTrivia.prueba)
+                            else if (GameTrivia.tecla.teclaY(gameTime) || GameTrivia.prueba)
                             {
                                 if (tic.IsPlaying)
                                 {
@@ -383,7 +384,7 @@ namespace trivia
                                 }
                             }
 
-                            if (GameTrivia.tecla.teclaA(gameTime))
+                            else if (GameTrivia.tecla.teclaA(gameTime))
                             {
                                 if (tic.IsPlaying)
                                 {
@@ -588,12 +589,12 @@ namespace trivia
                                 // fades it out.
                                 if ( GameTrivia.prueba ||  GameTrivia.tecla.teclaA(gameTime))
                                 {
+                                    if (GameTrivia.bigButton)
+                                    {
+                                        System.Threading.Thread.Sleep(300);
+                                    }
                                     estadoPremio = 0;
                                     GameTrivia.partida.estado = 2;
-                                }
-                                if (GameTrivia.bigButton)
-                                {
-                                    System.Threading.Thread.Sleep(300);
                                 }
                                 if (colorPremio.A < 255)
                                 { colorPremio.A += 5; }

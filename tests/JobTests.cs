@@ -226,8 +226,12 @@ namespace trivia.Tests
                     g.Press(Keys.A);
                     g.WaitFor(() => GameTrivia.partida.textos == string.Empty, 5, "the message gone");
 
-                    // A right answer on a question square makes its owner.
+                    // A right answer on a question square makes its owner; each owned square has
+                    // one owner's marker, and no other square has one.
                     PlayUntil(g, () => GameTrivia.casilla.Any(c => c != null && c.dueno != -1), 120, "an owned square");
+                    (int, int) marcas = default;
+                    g.Do(() => marcas = (GameTrivia.casilla.Count(c => c != null && c.dueno != -1), GameTrivia.game.Components.OfType<duenos>().Count()));
+                    Assert.Equal(marcas.Item1, marcas.Item2);
 
                     // Five rounds before the end the notice comes and goes; then the end.
                     g.Do(() => GameTrivia.partida.turnos = GameTrivia.partida.turnosJugados + 6);
