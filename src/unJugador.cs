@@ -275,6 +275,7 @@ namespace trivia
                     fichero = new StreamReader("Content/preg" + numFichero + "en", Encoding.Unicode);
                 }
                 cuantasLineas = 0;
+                mapLines.Clear();
                 while ((linea = fichero.ReadLine()) != null)
                 {
                     mapLines.Add(linea);
@@ -284,7 +285,7 @@ namespace trivia
                 fichero.Close();
                 // Fields are separated by double quotes: [0] is the question, [1] the right answer
                 // and [2] to [4] the wrong ones. The line index is drawn from 0 to the line count
-                // of the file just read, while mapLines keeps the lines of every file read so far.
+                // of the file just read, the only one mapLines holds.
                 string[] unaPregunta = mapLines[rand.Next(0, cuantasLineas)].Split('"');
                 // The draw repeats until the question text matches none of the 11 slots of
                 // preguntasHechas. Slots not yet filled hold string.Empty.
@@ -849,7 +850,8 @@ namespace trivia
             }
             // The camera is rebuilt from the Camara values whenever the editor does not take over
             // the view.
-            if (!GameTrivia.editor.Update(gameTime, ref view))
+            bool editando = GameTrivia.editor.Update(gameTime, ref view);
+            if (!editando)
             {
 
                if (GameTrivia.partida.estado != 100)
@@ -862,7 +864,7 @@ namespace trivia
                }
             }
 
-            if (IsActive)
+            if (IsActive && !editando)
             {
                 if(GameTrivia.partida.estado!=100){
                     view = UpdateCam(gameTime);
@@ -915,7 +917,7 @@ namespace trivia
             #endregion
 
             #region 2D
-            SpriteBatch batch = new SpriteBatch(ScreenManager.GraphicsDevice);
+            SpriteBatch batch = ScreenManager.SpriteBatch;
             batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
             batch.Draw(negro, new Vector2(0, 0), colorNegro);
             batch.End();
@@ -1049,7 +1051,7 @@ namespace trivia
             // the pause menu opens, so no rumble keeps going while paused.
             if (GamePad.GetCapabilities(ControllingPlayer.Value).GamePadType != GamePadType.BigButtonPad)
             {
-                if (input.IsPauseGame(ControllingPlayer) || GameTrivia.tecla.Start())
+                if (input.IsPauseGame(ControllingPlayer) || GameTrivia.tecla.Start() || gamePadDisconnected)
                 {
                     if (GameTrivia.vibra)
                     {
@@ -1333,19 +1335,22 @@ namespace trivia
 
                 // FileMode.Create replaces any existing table.
                 FileStream stream = File.Open(filePath, FileMode.Create);
+                try
+                {
+                    XmlSerializer xmlSerializer = new XmlSerializer(typeof(SaveGameData2));
 
 
-                XmlSerializer xmlSerializer = new XmlSerializer(typeof(SaveGameData2));
-
-
-                // And serialize our data to that file
-                xmlSerializer.Serialize(stream, data);
-
-                // Don't forget to close it!
-                stream.Close();
+                    // And serialize our data to that file
+                    xmlSerializer.Serialize(stream, data);
+                }
+                finally
+                {
+                    // Don't forget to close it!
+                    stream.Close();
+                    container.Dispose();
+                }
 
                 Debug.WriteLine(@"Fichero puntuaciones creado");
-                container.Dispose();
                 #endregion
             }
             catch (Exception)

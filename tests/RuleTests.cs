@@ -165,6 +165,15 @@ namespace trivia.Tests
                 g.WaitFor(() => g.Shows<MainMenuScreen>(), 20, "the main menu");
                 g.Press(Keys.Enter);
                 g.WaitFor(() => g.Top<unJugador>() != null, 30, "the round");
+                // The last question comes from the last file read.
+                string ultima = null;
+                int fichero = 0;
+                g.Do(() =>
+                {
+                    ultima = Preguntas(g.Top<unJugador>())[9].pre.Replace("\n", "").TrimEnd();
+                    fichero = (int)typeof(unJugador).GetField("numFichero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.Top<unJugador>());
+                });
+                Assert.Contains(ultima, File.ReadAllLines("Content/preg" + fichero, Encoding.Unicode).Select(l => l.Split('"')[0].Replace('Š', ' ').ToUpper()));
                 g.KeyDown(Keys.Y);
                 try
                 {
@@ -184,9 +193,14 @@ namespace trivia.Tests
 
         // Plays the ten questions in the frame they start, on a clock of its own. The right answer
         // is X; the held Y misses answers 1, 2 and 11, test mode gives the others.
+        static unJugador.preguntas[] Preguntas(unJugador u)
+        {
+            return (unJugador.preguntas[])typeof(unJugador).GetField("pregs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(u);
+        }
+
         static bool Juega(unJugador u)
         {
-            var pregs = (unJugador.preguntas[])typeof(unJugador).GetField("pregs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(u);
+            var pregs = Preguntas(u);
             foreach (unJugador.preguntas q in pregs)
                 q.lugarBuena = 1;
             while (GameTrivia.partida.estado == 2)
