@@ -7,22 +7,6 @@ using Microsoft.Xna.Framework.Input;
 
 namespace trivia
 {
-    /// EventArgs for PlayerIndexEvent.
-    public class PlayerIndexEventArgs : EventArgs
-    {
-        private PlayerIndex playerIndex;
-
-        public PlayerIndexEventArgs(PlayerIndex playerIndex)
-        {
-            this.playerIndex = playerIndex;
-        }
-
-        public PlayerIndex PlayerIndex
-        {
-            get { return playerIndex; }
-        }
-    }
-
     /// <summary>
     /// Loading screen plays little animation while waiting for the
     /// actual game screens to finish loading their content.

@@ -1,0 +1,21 @@
+using System;
+using Microsoft.Xna.Framework;
+
+namespace trivia
+{
+    /// EventArgs for PlayerIndexEvent.
+    public class PlayerIndexEventArgs : EventArgs
+    {
+        private PlayerIndex playerIndex;
+
+        public PlayerIndexEventArgs(PlayerIndex playerIndex)
+        {
+            this.playerIndex = playerIndex;
+        }
+
+        public PlayerIndex PlayerIndex
+        {
+            get { return playerIndex; }
+        }
+    }
+}
