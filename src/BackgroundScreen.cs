@@ -207,7 +207,7 @@ namespace trivia
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
 
-            // Fade the popup alpha during transitions.
+            // Darken the background during transitions.
             byte fade = TransitionAlpha;
 
             spriteBatch.Begin();

@@ -167,9 +167,6 @@ namespace trivia
             
             if (loadingIsSlow)
             {
-                Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-                Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
-
                 // The background alpha is random each frame, from 1 to 199, which makes it flicker
                 // while loading.
                 color = new Color(255, 255, 255, rand.Next(1, 200));

@@ -98,8 +98,6 @@ namespace trivia
             // Draw the selected entry in white, otherwise lemon chiffon.
             Color color;
 
-            Color coloracabio = Color.Black;
-
             if (activo)
             {
                 if (isSelected)
@@ -115,23 +113,13 @@ namespace trivia
             else
             {
                 // Inactive entries are grey whether selected or not.
-                color = new Color((byte)150, (byte)150, (byte)150);
+                color = new Color(150, 150, 150);
             }
-            double time = gameTime.TotalGameTime.TotalSeconds;
             float pulsate = 10.1f;
             // With pulsate 10.1 a fully faded entry is drawn at scale 1.505; at fade 0 the scale
             // is 1.
             float scale = 1 + pulsate * 0.05f * selectionFade;
             color = new Color(color.R, color.G, color.B, screen.TransitionAlpha);
-
-            // The faded colour is built only once the screen alpha reaches 150, keeping its alpha
-            // at 50 or more.
-            if (!(screen.TransitionAlpha < 150))
-            {
-                coloracabio = new Color((float)color.R,
-                                          (float)color.G,
-                                          (float)color.B, screen.TransitionAlpha - 100);
-            }
 
             ScreenManager screenManager = screen.ScreenManager;
             SpriteBatch spriteBatch = screenManager.SpriteBatch;
@@ -163,9 +151,9 @@ namespace trivia
                 if (textoAyuda != string.Empty && GameTrivia.ayudaEnPantalla)
                 {
                     spriteBatch.DrawString(font2, textoAyuda, new Vector2(691 - font2.MeasureString(textoAyuda).X,
-                  position.Y - 4), new Color((byte)0, (byte)0, (byte)0, (byte)200));
+                  position.Y - 4), new Color(0, 0, 0, 200));
                     spriteBatch.DrawString(font2, textoAyuda, new Vector2(689 - font2.MeasureString(textoAyuda).X,
-                              position.Y - 6), new Color((byte)0, (byte)0, (byte)0, (byte)200));
+                              position.Y - 6), new Color(0, 0, 0, 200));
                     spriteBatch.DrawString(font2, textoAyuda, new Vector2(690 - font2.MeasureString(textoAyuda).X,
                               position.Y - 5), Color.White);
                 }
@@ -185,7 +173,7 @@ namespace trivia
             // A semi-transparent black copy offset by two pixels is drawn first as a drop shadow
             // under the text.
             spriteBatch.DrawString(font, text, new Vector2(position.X + 2, position.Y + 2),
-                                   new Color((byte)0, (byte)0, (byte)0, (byte)150), 0, origin, scale, SpriteEffects.None, 0);
+                                   new Color(0, 0, 0, 150), 0, origin, scale, SpriteEffects.None, 0);
             spriteBatch.DrawString(font, text, position, color, 0, origin, scale, SpriteEffects.None, 0);
         }
 

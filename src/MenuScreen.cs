@@ -180,12 +180,9 @@ namespace trivia
         {
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            SpriteFont font = ScreenManager.Font;
 
             // Entries start at a fixed pixel point (726, 295) and stack downward.
             Vector2 position = new Vector2(726f, 182f + 113f);
-
-            float transitionOffset = (float)Math.Pow(TransitionPosition, 2);
 
             // Draw each menu entry in turn.
             spriteBatch.Begin();
@@ -198,8 +195,8 @@ namespace trivia
 
                 menuEntry.Draw(this, position, isSelected, gameTime);
                 
-                // Each entry is placed below the previous one, spaced by that entry's own height
-                // rather than a fixed step.
+                // Each entry is placed below the previous one by its GetHeight, one line of the
+                // menu font.
                 position.Y += menuEntry.GetHeight(this);
 
 

@@ -18,7 +18,7 @@ using System.Threading;
 namespace trivia
 {
     /// <summary>
-    /// Pause overlay shown during a round. Its entries are built only while the match state is 2,
+    /// Pause overlay shown during a round. Its entries are added only while the match state is 2,
     /// and it closes itself from Draw once that state changes.
     /// </summary>
     class PauseMenuScreen : MenuScreen
@@ -49,7 +49,7 @@ namespace trivia
             MenuEntry resumeGameMenuEntry = new MenuEntry("Volver al juego");
             MenuEntry music = new MenuEntry("Música: No");
             MenuEntry ayuda = new MenuEntry("Ayuda");
-            MenuEntry ayuda2 = new MenuEntry("Ayuda en pantalla: No");
+            MenuEntry enPantalla = new MenuEntry("Ayuda en pantalla: No");
 
             // Labels are written in Spanish first and overwritten for any other language value, so
             // anything other than "es" gets English.
@@ -57,7 +57,7 @@ namespace trivia
             {
                 resumeGameMenuEntry.Text = "Back to game";
                 music.Text = "Music: No";
-                ayuda2.Text = "Help on screen: No";
+                enPantalla.Text = "Help on screen: No";
                 ayuda.Text = "Help";
                 
             }
@@ -91,22 +91,22 @@ namespace trivia
             {
                 if (GameTrivia.idioma == "es")
                 {
-                    ayuda2.Text = "Ayuda en pantalla: Sí";
+                    enPantalla.Text = "Ayuda en pantalla: Sí";
                 }
                 else
                 {
-                    ayuda2.Text = "Help on screen: Yes";
+                    enPantalla.Text = "Help on screen: Yes";
                 }
             }
             else 
             {
                 if (GameTrivia.idioma == "es")
                 {
-                    ayuda2.Text = "Ayuda en pantalla: No";
+                    enPantalla.Text = "Ayuda en pantalla: No";
                 }
                 else
                 {
-                    ayuda2.Text = "Help on screen: No";
+                    enPantalla.Text = "Help on screen: No";
                 }
             }
 
@@ -121,7 +121,7 @@ namespace trivia
             resumeGameMenuEntry.Selected += OnCancel;
             
             music.Selected += musica;
-            ayuda2.Selected += this.ayuda;
+            enPantalla.Selected += ayudaEnPantalla;
             ayuda.Selected += help;
             quitGameMenuEntry.Selected += QuitGameMenuEntrySelected;
 
@@ -133,7 +133,7 @@ namespace trivia
             {
             MenuEntries.Add(resumeGameMenuEntry);
             MenuEntries.Add(music);
-            MenuEntries.Add(ayuda2);
+            MenuEntries.Add(enPantalla);
 
             MenuEntries.Add(ayuda);
             
@@ -200,7 +200,7 @@ namespace trivia
 
         }
 
-        void ayuda(object sender, PlayerIndexEventArgs e)
+        void ayudaEnPantalla(object sender, PlayerIndexEventArgs e)
         {
 
             if (GameTrivia.ayudaEnPantalla)

@@ -199,8 +199,8 @@ namespace trivia
                 }
 
                 // Array.Sort orders both arrays by ascending score, keeping each name paired with
-                // its score; reversing both then gives highest score first. Both arrays must be
-                // the same length or Sort throws.
+                // its score; reversing both then gives highest score first. Sort throws if there
+                // are fewer names than scores.
                 System.Array.Sort(puntos, nombres);
                 System.Array.Reverse(puntos);
                 System.Array.Reverse(nombres);

@@ -38,7 +38,7 @@ namespace trivia
         /// <summary>
         /// Selects the current texture pair and cycles through 1, 2 and 3.
         /// </summary>
-        int pepe = 1;
+        int parActual = 1;
         #endregion
         ContentManager content;
         #endregion
@@ -67,7 +67,7 @@ namespace trivia
 
             // The ContentManager is created only once, so calling LoadContent again reuses it.
             if (content == null)
-                content = new ContentManager(((GameComponent)ScreenManager).Game.Services, "Content");
+                content = new ContentManager(ScreenManager.Game.Services, "Content");
 
             // The Spanish background loads only when idioma is exactly "es". Any other value gets
             // the English one.
@@ -83,7 +83,7 @@ namespace trivia
             re1 = content.Load<Texture2D>("re1");
             re2 = content.Load<Texture2D>("re2");
             re3 = content.Load<Texture2D>("re3");
-            // The starting pair matches pepe = 1.
+            // The starting pair matches parActual = 1.
             tex1 = re1;
             tex2 = re2;
 
@@ -107,14 +107,14 @@ namespace trivia
             // Resetting at 1 keeps the byte from wrapping below zero.
             if (color.A == 1)
             {
-                pepe++;
-                if (pepe == 4)
+                parActual++;
+                if (parActual == 4)
                 {
-                    pepe = 1;
+                    parActual = 1;
                 }
                 // Each pair puts the previous back texture in front. The texture left showing at
                 // the end of one fade therefore starts the next fade, and the picture never jumps.
-                switch (pepe)
+                switch (parActual)
                 {
                     case 1:
                         tex1 = re1;

@@ -60,8 +60,8 @@ namespace trivia
 
         public override void UnloadContent()
         {
-            // Disposing the player also tears down the renderer and lighting state through the
-            // shared game fields.
+            // Besides the video player and the content, this unloads the shared renderer and
+            // lighting state and clears the scene environment.
             videoplayer.Dispose();
             content.Unload();
             GameTrivia.renderManager.Unload();
@@ -91,8 +91,6 @@ namespace trivia
             // a long frame.
             ScreenManager.Game.ResetElapsedTime();
 
-            KeyboardState keyState = Keyboard.GetState();
-
 
             // Removing this screen before adding the menus lets the background and main menu
             // become the top screens.
@@ -110,7 +108,7 @@ namespace trivia
         public override void Draw(GameTime gameTime)
         {
 
-            // The screen manager's SpriteBatch is used, rather than a new one every draw.
+            // Uses the screen manager's SpriteBatch.
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
             this.ScreenManager.GraphicsDevice.Clear(Color.Black);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);

@@ -16,7 +16,7 @@ namespace trivia
     /// </summary>
     public class menuJuego : MenuScreen
     {
-        MenuEntry ungulateMenuEntry;
+        MenuEntry turnosMenuEntry;
         MenuEntry penitencia1;
         MenuEntry penitencia2;
         MenuEntry penitencia3;
@@ -27,11 +27,10 @@ namespace trivia
         OnscreenKeyboard teclado1;
 
         /// <summary>
-        /// Despite the field names, these are player counts. currentLanguage 0, 1 and 2 map to 2, 3
-        /// and 4 active players.
+        /// Player counts: opcionJugadores 0, 1 and 2 map to 2, 3 and 4 active players.
         /// </summary>
-        string[] languages = new string[] { "2", "3", "4"};
-        int currentLanguage = 0;       
+        string[] opcionesJugadores = new string[] { "2", "3", "4"};
+        int opcionJugadores = 0;       
 
         /// <summary>
         /// Constructor fills in the menu contents.
@@ -40,7 +39,7 @@ namespace trivia
             : base("Options")
         {
 
-            ungulateMenuEntry = new MenuEntry(string.Empty);
+            turnosMenuEntry = new MenuEntry(string.Empty);
             jugar = new MenuEntry(string.Empty);
             penitencia1 = new MenuEntry(string.Empty);
             penitencia2 = new MenuEntry(string.Empty);
@@ -59,16 +58,16 @@ namespace trivia
             teclado1.UpdateOrder = 200;
             GameTrivia.game.Components.Add(teclado1);
 
-            currentLanguage = 0;            
-            // Only players 0 and 1 start active. LanguageMenuEntrySelected turns players 2 and 3
-            // on, in step with currentLanguage.
+            opcionJugadores = 0;            
+            // Players 2 and 3 start inactive. jugadoresMenuEntrySelected would turn them on, in
+            // step with opcionJugadores, but no entry is hooked to it.
             GameTrivia.player[2].Activo = false;
             GameTrivia.player[3].Activo = false;
            
             SetMenuEntryText();
 
             // Hook up menu event handlers.
-            ungulateMenuEntry.Selected += turnosMenuEntrySelected;
+            turnosMenuEntry.Selected += turnosMenuEntrySelected;
             penitencia1.Selected += penitencia1Entry;
             penitencia2.Selected += penitencia2Entry;
             penitencia3.Selected += penitencia3Entry;
@@ -102,7 +101,7 @@ namespace trivia
             volver.Selected += OnCancel;
 
             // Add entries to the menu.
-            MenuEntries.Add(ungulateMenuEntry);
+            MenuEntries.Add(turnosMenuEntry);
             MenuEntries.Add(penitencia1);
             MenuEntries.Add(penitencia2);
             MenuEntries.Add(penitencia3);
@@ -128,7 +127,7 @@ namespace trivia
             // A penalty counts as set when its text is anything other than the empty string.
             if (GameTrivia.idioma == "es")
             {
-                ungulateMenuEntry.Text = "Nº turnos: " + GameTrivia.partida.turnos;
+                turnosMenuEntry.Text = "Nº turnos: " + GameTrivia.partida.turnos;
                 jugar.Text = "Siguiente";
                 if (GameTrivia.partida.fallo1 != string.Empty)
                     penitencia1.Text = "Penitencia 1: Sí";
@@ -150,7 +149,7 @@ namespace trivia
             }
             else
             {
-                ungulateMenuEntry.Text = "Turns: " + GameTrivia.partida.turnos;
+                turnosMenuEntry.Text = "Turns: " + GameTrivia.partida.turnos;
                 jugar.Text = "Next";
                 if (GameTrivia.partida.fallo1 != string.Empty)
                     penitencia1.Text = "Penalty 1: Yes";
@@ -247,7 +246,7 @@ namespace trivia
         /// <summary>
         /// Event handler for when the number of players entry is selected.
         /// </summary>
-        void LanguageMenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        void jugadoresMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             GameTrivia.soundBank.PlayCue("efecto_2");
             if (teclado1.Enabled == false)
@@ -259,19 +258,19 @@ namespace trivia
                 {
                     // Cycles through 0, 1, 2 and back to 0. For example, (2 + 1) % 3 = 0 returns
                     // to two players and deactivates players 2 and 3 again.
-                    currentLanguage = (currentLanguage + 1) % languages.Length;
+                    opcionJugadores = (opcionJugadores + 1) % opcionesJugadores.Length;
 
-                    if (currentLanguage == 0)
+                    if (opcionJugadores == 0)
                     {
                         GameTrivia.player[2].Activo = false;
                         GameTrivia.player[3].Activo = false;
                     }
-                    if (currentLanguage == 1)
+                    if (opcionJugadores == 1)
                     {
                         GameTrivia.player[2].Activo = true;
                         GameTrivia.player[3].Activo = false;
                     }
-                    if (currentLanguage == 2)
+                    if (opcionJugadores == 2)
                     {
                         GameTrivia.player[2].Activo = true;
                         GameTrivia.player[3].Activo = true;
@@ -399,7 +398,7 @@ namespace trivia
                 try
                 {
                     // Convert the object to XML data and put it in the stream.
-                    XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                     // SaveGameData is serialized as XML. Its field names are the element names in
                     // the stored file, so renaming them breaks loading of existing saves.
                     serializer.Serialize(stream, data);
@@ -444,7 +443,7 @@ namespace trivia
                 // Convert the file back to a SaveGame.
                 try
                 {
-                    XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(SaveGameData));
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                     SaveGameData data = (SaveGameData)serializer.Deserialize(stream);
 
                     // The values are copied straight in. A penalty element missing from the file

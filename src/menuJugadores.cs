@@ -81,8 +81,7 @@ namespace trivia
                 GameTrivia.player[3].Nombre = "Player 4";
             }
 
-            // The entry texts are needed before the help texts below, which are built from the
-            // player names.
+            // Fill in the entry texts from the player names.
             SetMenuEntryText();
 
             jug1.Selected += cambia1;
@@ -117,8 +116,8 @@ namespace trivia
                 jug3.TextoAyuda = "Press A in the "+GameTrivia.player[2].Nombre+"'s gamepad";
                 jug4.TextoAyuda = "Press A in the "+GameTrivia.player[3].Nombre+"'s gamepad";
             }
-            // Run again so that the active and inactive state and the images match the slot values
-            // before the first frame.
+            // Run again; in English this rewrites the help texts just set, from each slot's active
+            // state.
             SetMenuEntryText();
         }
 
@@ -401,13 +400,13 @@ namespace trivia
                     // SignedInGamers gives null when no gamer is signed in on that pad. The call
                     // on the result then throws, and the catch below puts in the default name and
                     // image.
-                    GamerProfile perfil = ((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).GetProfile();
+                    GamerProfile perfil = Gamer.SignedInGamers[e.PlayerIndex].GetProfile();
                     // If this gamertag is already shown in another slot, this slot gets the
                     // default name instead. This keeps the same gamertag from appearing under two
                     // players, even though the pads can differ.
-                    if ((GameTrivia.player[1].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[2].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[3].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag)))
+                    if ((GameTrivia.player[1].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[2].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[3].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag))
                     {
                         if (GameTrivia.idioma == "es")
                         {
@@ -424,7 +423,7 @@ namespace trivia
                         // A signed-in gamer who is not shown elsewhere gets their gamertag and
                         // gamer picture. The gamertag is also what the duplicate check in the
                         // other handlers compares against.
-                        GameTrivia.player[0].Nombre = (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag);
+                        GameTrivia.player[0].Nombre = Gamer.SignedInGamers[e.PlayerIndex].Gamertag;
                         GameTrivia.player[0].Imagen = perfil.GamerPicture;
                     }
                 }
@@ -511,10 +510,10 @@ namespace trivia
                 //aquí comprobamos si está logueado, o no
                 try
                 {
-                    GamerProfile perfil = ((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).GetProfile();
-                    if ((GameTrivia.player[0].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[2].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[3].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag)))
+                    GamerProfile perfil = Gamer.SignedInGamers[e.PlayerIndex].GetProfile();
+                    if ((GameTrivia.player[0].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[2].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[3].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag))
                     {
                         if (GameTrivia.idioma == "es")
                         {
@@ -528,7 +527,7 @@ namespace trivia
                     }
                     else
                     {
-                        GameTrivia.player[1].Nombre = (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag);
+                        GameTrivia.player[1].Nombre = Gamer.SignedInGamers[e.PlayerIndex].Gamertag;
                         GameTrivia.player[1].Imagen = perfil.GamerPicture;
                     }
                 }
@@ -615,10 +614,10 @@ namespace trivia
                 //aquí comprobamos si está logueado, o no
                 try
                 {
-                    GamerProfile perfil = ((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).GetProfile();
-                    if ((GameTrivia.player[0].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[1].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[3].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag)))
+                    GamerProfile perfil = Gamer.SignedInGamers[e.PlayerIndex].GetProfile();
+                    if ((GameTrivia.player[0].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[1].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[3].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag))
                     {
                         if (GameTrivia.idioma == "es")
                         {
@@ -632,7 +631,7 @@ namespace trivia
                     }
                     else
                     {
-                        GameTrivia.player[2].Nombre = (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag);
+                        GameTrivia.player[2].Nombre = Gamer.SignedInGamers[e.PlayerIndex].Gamertag;
                         GameTrivia.player[2].Imagen = perfil.GamerPicture;
                     }
                 }
@@ -719,10 +718,10 @@ namespace trivia
                 //aquí comprobamos si está logueado, o no
                 try
                 {
-                    GamerProfile perfil = ((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).GetProfile();
-                    if ((GameTrivia.player[0].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[1].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag))
-                        || (GameTrivia.player[2].Nombre == (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag)))
+                    GamerProfile perfil = Gamer.SignedInGamers[e.PlayerIndex].GetProfile();
+                    if ((GameTrivia.player[0].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[1].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag)
+                        || (GameTrivia.player[2].Nombre == Gamer.SignedInGamers[e.PlayerIndex].Gamertag))
                     {
                         if (GameTrivia.idioma == "es")
                         {
@@ -736,7 +735,7 @@ namespace trivia
                     }
                     else
                     {
-                        GameTrivia.player[3].Nombre = (((Gamer)Gamer.SignedInGamers[e.PlayerIndex]).Gamertag);
+                        GameTrivia.player[3].Nombre = Gamer.SignedInGamers[e.PlayerIndex].Gamertag;
                         GameTrivia.player[3].Imagen = perfil.GamerPicture;
                     }
                 }
@@ -878,8 +877,7 @@ namespace trivia
                 GameTrivia.player[3].Activo = false;
             }
 
-            // Fewer than two pads gives a message, even if Start was chosen in the same frame in
-            // which a pad was freed.
+            // Fewer than two pads gives a message.
             if (numJugadores < 2)
             {
                 if (GameTrivia.idioma == "es")

@@ -103,8 +103,6 @@ namespace trivia
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
 
             // Additive blending makes the alpha pulse read as a glow of varying brightness.
             spriteBatch.Begin(SpriteBlendMode.Additive);
