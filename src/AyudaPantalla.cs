@@ -78,8 +78,8 @@ namespace trivia
 
         public override void Update(GameTime gameTime)
         {
-            // State 1 shows the "choose who starts" tip and restarts the fade cycle each frame, so
-            // it stays visible as long as the state lasts.
+            // State 1 shows the "choose who starts" tip and clears the hold counter and the fade-out
+            // flag each frame, so it stays visible as long as the state lasts.
             if (GameTrivia.partida.estado == 1)
             {
                 aparece = true;

@@ -19,8 +19,7 @@ namespace trivia
         /// </summary>
         public void valorCasilla()
         {
-            // A new clock-seeded Random on each call. Calls made within the same clock tick get
-            // the same draw.
+            // A new Random on each call.
             Random r = new Random();
             // Next(0,5) returns 0 to 4, and both 3 and 4 fall to the default. So 5 comes up 2
             // times in 5, while 4, 3 and 10 each come up 1 time in 5.

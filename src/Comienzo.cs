@@ -19,8 +19,8 @@ namespace trivia
         private Texture2D comienza;
         private int indexVerdad;
         private Random rand = new Random();
-        private Color color = new Color((byte)0xff, (byte)0xff, (byte)0xff, (byte)0);
-        private Color colorFicha = new Color((byte)0xff, (byte)0xff, (byte)0xff, (byte)0);
+        private Color color = new Color(255, 255, 255, 0);
+        private Color colorFicha = new Color(255, 255, 255, 0);
         private int ficha = 0;
         private int contador = 0;
         private bool escogido = false;
@@ -106,7 +106,7 @@ namespace trivia
                     }
                     else
                     {
-                        colorFicha = new Color((byte)0xff, (byte)0xff, (byte)0xff, (byte)0xff);
+                        colorFicha = new Color(255, 255, 255, 255);
 
                         this.contador++;
 
@@ -124,7 +124,7 @@ namespace trivia
                         // The direct pad checks accept A or the big button on any of the four
                         // pads, bypassing the tiempoTecla delay and the text and estado conditions
                         // that teclaA applies.
-                        if (GameTrivia.tecla.teclaA(gameTime) || (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.One).Buttons.A == ButtonState.Pressed) || (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.Two).Buttons.A == ButtonState.Pressed) || (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.Three).Buttons.A == ButtonState.Pressed) || (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.Four).Buttons.A == ButtonState.Pressed) || (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.One).Buttons.BigButton == ButtonState.Pressed)|| (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.Two).Buttons.BigButton == ButtonState.Pressed)|| (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.Three).Buttons.BigButton == ButtonState.Pressed)|| (Microsoft.Xna.Framework.Input.GamePad.GetState(PlayerIndex.Four).Buttons.BigButton == ButtonState.Pressed))
+                        if (GameTrivia.tecla.teclaA(gameTime) || (GamePad.GetState(PlayerIndex.One).Buttons.A == ButtonState.Pressed) || (GamePad.GetState(PlayerIndex.Two).Buttons.A == ButtonState.Pressed) || (GamePad.GetState(PlayerIndex.Three).Buttons.A == ButtonState.Pressed) || (GamePad.GetState(PlayerIndex.Four).Buttons.A == ButtonState.Pressed) || (GamePad.GetState(PlayerIndex.One).Buttons.BigButton == ButtonState.Pressed)|| (GamePad.GetState(PlayerIndex.Two).Buttons.BigButton == ButtonState.Pressed)|| (GamePad.GetState(PlayerIndex.Three).Buttons.BigButton == ButtonState.Pressed)|| (GamePad.GetState(PlayerIndex.Four).Buttons.BigButton == ButtonState.Pressed))
                         {
                             escogido = true;
 
@@ -166,7 +166,7 @@ namespace trivia
                     {
                         // Alpha is a byte. Steps of 4 from 255 reach 3 after 63 updates, which is
                         // why the end test below is "< 4" rather than "== 0"; another subtraction
-                        // would wrap to 252.
+                        // would wrap to 255.
                         colorFicha.A -= 4;
 
                         posFicha.Y -= 1f;

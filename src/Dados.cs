@@ -161,7 +161,7 @@ namespace trivia
                             {
                                 // Item 4 takes twice the roll from otroPlayer, capped at their
                                 // current points so they cannot go below zero. For example, a roll
-                                // of 6 against 8 points takes 8 - no, it takes 12 capped to 8.
+                                // of 6 against a player with 8 points takes 8 (12, capped to 8).
                                 int puntosRobados = dado * 2;
                                 if (GameTrivia.player[GameTrivia.partida.otroPlayer].Puntos < puntosRobados)
                                 {
@@ -194,7 +194,7 @@ namespace trivia
                 else // Acabar 
                 {
                     // Alpha drops 5 per frame from 255, which reaches exactly 0 after 51 frames.
-                    // Any other step that does not divide 255 would wrap past 0 and never match.
+                    // A step that does not divide 255 would wrap past 0 before matching.
                     colorDado.A -= 5;
 
                     if (colorDado.A == 0)

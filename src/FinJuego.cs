@@ -279,8 +279,7 @@ namespace trivia
         /// <param name="gameTime">Timing values.</param>
         public override void Update(GameTime gameTime)
         {
-            // This runs on every frame in every state, so the pulsing button and the rotation keep
-            // going throughout.
+            // This runs on every frame in every state, so the button keeps pulsing throughout.
             RotationAngle += 0.001f;
             // The match state is held at 8 on every frame while this screen is active. It changes
             // to 9 only when the screen exits.
@@ -306,8 +305,8 @@ namespace trivia
             switch (estado)
             {
                 // State 0 shrinks the title image from a scale of 2 by 0.01 per frame, which takes
-                // about 190 frames. At the same time it fades the title out and the dark overlay
-                // in. When the scale ends, both alphas are snapped to their final values so that
+                // about 190 frames. At the same time it fades the title out and colorNegro in
+                // (which nothing draws). When the scale ends, both alphas are snapped to their final values so that
                 // later states start from exact values.
                 case 0:
                     if (scale > 0.1f)
@@ -416,9 +415,9 @@ namespace trivia
         /// <param name="gameTime">Timing values.</param>
         public override void Draw(GameTime gameTime)
         {
-            // pos2 counts only active players. This packs them into consecutive rows, so an
+            // fila counts only active players. This packs them into consecutive rows, so an
             // inactive slot leaves no gap in the layout.
-            int pos2 = 0;
+            int fila = 0;
             if(spriteBatch==null)spriteBatch = new SpriteBatch(GameTrivia.graphics.GraphicsDevice);
             try
             {
@@ -432,11 +431,11 @@ namespace trivia
                 spriteBatch.Draw(barra4, recta[3], colorBarra4);
                 if (GameTrivia.player[0].Activo)
                 {
-                    spriteBatch.Draw(GameTrivia.player[0].Imagen, pos[pos2], colorProvisional);
+                    spriteBatch.Draw(GameTrivia.player[0].Imagen, pos[fila], colorProvisional);
                     // The bar width is paso times how far the row alpha has risen past 155 (none
                     // before), so the bar grows in step with the count-up. Each slot keeps its own
                     // bar, drawn in its colour, in the row the player is shown in.
-                    recta[0] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[0] * Math.Max(0, colorProvisional.A - 155)), 22);
+                    recta[0] = new Rectangle((int)(pos[fila].X + 90), (int)(pos[fila].Y + 22), paso[0] * Math.Max(0, colorProvisional.A - 155), 22);
                     
                     // Counters below zero are not drawn.
                     if (estado > 0 && p1 >= 0)
@@ -444,54 +443,54 @@ namespace trivia
                         spriteBatch.DrawString(granfont, Math.Round(p1).ToString(), new Vector2(recta[0].Right+10, recta[0].Y - 7), Color.White);
                         // Each number is drawn once in black one pixel down and to the right, then
                         // in white on top, which gives it a drop shadow.
-                        spriteBatch.DrawString(gameFont, Math.Round(pb1).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pb1).ToString(), new Vector2(pos[pos2].X - 63, pos[pos2].Y + 20), Color.White);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm1).ToString(), new Vector2(pos[pos2].X - 24, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm1).ToString(), new Vector2(pos[pos2].X - 25, pos[pos2].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb1).ToString(), new Vector2(pos[fila].X - 62, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb1).ToString(), new Vector2(pos[fila].X - 63, pos[fila].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm1).ToString(), new Vector2(pos[fila].X - 24, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm1).ToString(), new Vector2(pos[fila].X - 25, pos[fila].Y + 20), Color.White);
                     }
-                    pos2++;
+                    fila++;
                 }
                 if (GameTrivia.player[1].Activo)
                 {
-                    recta[1] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[1] * Math.Max(0, colorProvisional.A - 155)), 22);
-                    spriteBatch.Draw(GameTrivia.player[1].Imagen, pos[pos2], colorProvisional);
+                    recta[1] = new Rectangle((int)(pos[fila].X + 90), (int)(pos[fila].Y + 22), paso[1] * Math.Max(0, colorProvisional.A - 155), 22);
+                    spriteBatch.Draw(GameTrivia.player[1].Imagen, pos[fila], colorProvisional);
                     if (estado > 0 && p2 >= 0)
                     {
                         spriteBatch.DrawString(granfont, Math.Round(p2).ToString(), new Vector2(recta[1].Right + 10, recta[1].Y - 7), Color.White);
-                        spriteBatch.DrawString(gameFont, Math.Round(pb2).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pb2).ToString(), new Vector2(pos[pos2].X - 63, pos[pos2].Y + 20), Color.White);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm2).ToString(), new Vector2(pos[pos2].X - 24, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm2).ToString(), new Vector2(pos[pos2].X - 25, pos[pos2].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb2).ToString(), new Vector2(pos[fila].X - 62, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb2).ToString(), new Vector2(pos[fila].X - 63, pos[fila].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm2).ToString(), new Vector2(pos[fila].X - 24, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm2).ToString(), new Vector2(pos[fila].X - 25, pos[fila].Y + 20), Color.White);
                     }
-                    pos2++;
+                    fila++;
                 }
                 if (GameTrivia.player[2].Activo)
                 {
-                    recta[2] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[2] * Math.Max(0, colorProvisional.A - 155)), 22);
-                    spriteBatch.Draw(GameTrivia.player[2].Imagen, pos[pos2], colorProvisional);
+                    recta[2] = new Rectangle((int)(pos[fila].X + 90), (int)(pos[fila].Y + 22), paso[2] * Math.Max(0, colorProvisional.A - 155), 22);
+                    spriteBatch.Draw(GameTrivia.player[2].Imagen, pos[fila], colorProvisional);
                     if (estado > 0 && p3 >= 0)
                     {
                         spriteBatch.DrawString(granfont, Math.Round(p3).ToString(), new Vector2(recta[2].Right + 10, recta[2].Y - 7), Color.White);
-                        spriteBatch.DrawString(gameFont, Math.Round(pb3).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pb3).ToString(), new Vector2(pos[pos2].X - 63, pos[pos2].Y + 20), Color.White);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm3).ToString(), new Vector2(pos[pos2].X - 24, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm3).ToString(), new Vector2(pos[pos2].X - 25, pos[pos2].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb3).ToString(), new Vector2(pos[fila].X - 62, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb3).ToString(), new Vector2(pos[fila].X - 63, pos[fila].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm3).ToString(), new Vector2(pos[fila].X - 24, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm3).ToString(), new Vector2(pos[fila].X - 25, pos[fila].Y + 20), Color.White);
                     }
-                    pos2++;
+                    fila++;
                 }
                 if (GameTrivia.player[3].Activo)
                 {
-                    recta[3] = new Rectangle((int)(pos[pos2].X + 90), (int)(pos[pos2].Y + 22), 0 + (paso[3] * Math.Max(0, colorProvisional.A - 155)), 22);
-                    spriteBatch.Draw(GameTrivia.player[3].Imagen, pos[pos2], colorProvisional);
+                    recta[3] = new Rectangle((int)(pos[fila].X + 90), (int)(pos[fila].Y + 22), paso[3] * Math.Max(0, colorProvisional.A - 155), 22);
+                    spriteBatch.Draw(GameTrivia.player[3].Imagen, pos[fila], colorProvisional);
                     if (estado > 0 && p4 >= 0)
                     {
                         spriteBatch.DrawString(granfont, Math.Round(p4).ToString(), new Vector2(recta[3].Right + 10, recta[3].Y - 7), Color.White);
-                        spriteBatch.DrawString(gameFont, Math.Round(pb4).ToString(), new Vector2(pos[pos2].X - 62, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pb4).ToString(), new Vector2(pos[pos2].X - 63, pos[pos2].Y + 20), Color.White);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm4).ToString(), new Vector2(pos[pos2].X - 24, pos[pos2].Y + 21), Color.Black);
-                        spriteBatch.DrawString(gameFont, Math.Round(pm4).ToString(), new Vector2(pos[pos2].X - 25, pos[pos2].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb4).ToString(), new Vector2(pos[fila].X - 62, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pb4).ToString(), new Vector2(pos[fila].X - 63, pos[fila].Y + 20), Color.White);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm4).ToString(), new Vector2(pos[fila].X - 24, pos[fila].Y + 21), Color.Black);
+                        spriteBatch.DrawString(gameFont, Math.Round(pm4).ToString(), new Vector2(pos[fila].X - 25, pos[fila].Y + 20), Color.White);
                     }
-                    pos2++;
+                    fila++;
                 }
                 // The confirm button appears only once the count-up has started.
                 if (colorProvisional.A > 155)

@@ -384,8 +384,8 @@ namespace trivia
             {
                 Debug.WriteLine(exc);
             }
-            // Scaled by 0.1 to match the 1/10 scale noted on worldScale.
-            world = Matrix.CreateScale(0.1f);
+            // Scaled by worldScale, the 1/10 scale of 3DS Max units.
+            world = Matrix.CreateScale(worldScale);
             scene = content.Load<Model>(@"tablero/tablero");
             foreach (ModelMesh mesh in scene.Meshes)
             {
@@ -466,7 +466,6 @@ namespace trivia
             }
 
             GameTrivia.partida.estado = 0;
-            GameTrivia.partida.estado = 0;
 
             GameTrivia.renderManager.Unload();
             GameTrivia.editor.Unload();
@@ -486,9 +485,8 @@ namespace trivia
         #region Update and Draw
 
         /// <summary>
-        /// Updates the state of the game. This method checks the GameScreen.IsActive
-        /// property, so the game will stop updating when the pause menu is active,
-        /// or if you tab away to a different application.
+        /// Updates the state of the game. The state machine runs even while another screen has
+        /// focus; only the second camera update checks IsActive.
         /// </summary>
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
@@ -533,12 +531,12 @@ namespace trivia
                     colorOk.A = 250;
                     pasaPorCasa = false;
                     // A power-up can be started only when none is in use this turn.
-                    if (GameTrivia.tecla.teclaStart(gameTime) && !GameTrivia.partida.usaObjeto)
+                    if (GameTrivia.tecla.teclaBack(gameTime) && !GameTrivia.partida.usaObjeto)
                     {
                         
                         switch (GameTrivia.player[GameTrivia.partida.turno].Objeto)
                         {
-                            case 1: //Roba
+                            case 1: //Cambio de posición
                                 roba = false;
                                 GameTrivia.partida.escogePlayer = true; GameTrivia.partida.usaObjeto = true;
                                 GameTrivia.partida.otroPlayer = 0;
@@ -560,22 +558,20 @@ namespace trivia
                                 GameTrivia.soundBank.PlayCue("efecto_4");
                                 GameTrivia.partida.usaObjeto = true;
                                 break;
-                            case 4:// Cambio
+                            case 4:// Roba X2
                                 GameTrivia.soundBank.PlayCue("efecto_4");
-                                GameTrivia.partida.usaObjeto = true;
-                                // Swap and steal both wait for a second player to be chosen; roba
-                                // decides which of the two effects is drawn.
+                                // Roba X2 also waits for a rival to be chosen; Dados takes the
+                                // points at the roll.
                                 GameTrivia.partida.escogePlayer = true; GameTrivia.partida.usaObjeto = true;
                                 GameTrivia.partida.otroPlayer = 0;
                                 break;
-                            case 5:// Roba
+                            case 5:// Quitar
                                 roba = true;
                                 GameTrivia.soundBank.PlayCue("efecto_4");
-                                GameTrivia.partida.usaObjeto = true;
                                 GameTrivia.partida.escogePlayer = true; GameTrivia.partida.usaObjeto = true;
                                 GameTrivia.partida.otroPlayer = 0;
                                 break;
-                            case 6: //Escudo
+                            case 6: //Gana X2
                                 GameTrivia.soundBank.PlayCue("efecto_4");
                                 GameTrivia.partida.usaObjeto = true;
                                 break;
@@ -779,8 +775,8 @@ namespace trivia
                     }
 
             }
-            // The roulette spins at 30 degrees per frame only during the opening fade; afterwards
-            // it keeps its angle.
+            // During the opening fade ponRuleta turns the roulette 30 degrees per frame; afterwards
+            // it only redraws it at its current angle.
             if (GameTrivia.partida.estado == 0)
             {
                  ponRuleta(gameTime,30);
@@ -795,7 +791,7 @@ namespace trivia
                 explosionesTipo(gameTime);
             }
 
-            // Si la transición de entrada/salida a las pantallas cubre todo ponemos un degradado a negro.
+            // Durante la transición de entrada/salida se funde la pantalla a negro.
             if (TransitionPosition > 0)
                 ScreenManager.FadeBackBufferToBlack(255 - TransitionAlpha);
         }
@@ -831,7 +827,7 @@ namespace trivia
                     if (GameTrivia.player[i].Activo)
                     {
 
-                        GameTrivia.ficha[GameTrivia.player[i].Ficha].world = Matrix.CreateScale(worldScale) * 1 * Matrix.CreateTranslation(new Vector3(GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.X, 12, GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.Y));
+                        GameTrivia.ficha[GameTrivia.player[i].Ficha].world = Matrix.CreateScale(worldScale) * Matrix.CreateTranslation(new Vector3(GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.X, 12, GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.Y));
                         GameTrivia.renderManager.SubmitRenderableObject(GameTrivia.ficha[GameTrivia.player[i].Ficha].modelo, GameTrivia.ficha[GameTrivia.player[i].Ficha].world, ObjectVisibility.RenderedAndCastShadows, ObjectLifeSpan.Frame);
 		
                     }
@@ -850,7 +846,7 @@ namespace trivia
                         if (GameTrivia.player[i].Activo && i != GameTrivia.partida.turno)
                         {
 
-                            GameTrivia.ficha[GameTrivia.player[i].Ficha].world = Matrix.CreateScale(worldScale) * 1 * Matrix.CreateTranslation(new Vector3(GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.X, 12, GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.Y));
+                            GameTrivia.ficha[GameTrivia.player[i].Ficha].world = Matrix.CreateScale(worldScale) * Matrix.CreateTranslation(new Vector3(GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.X, 12, GameTrivia.casilla[GameTrivia.player[i].Casilla].posicion.Y));
                             GameTrivia.renderManager.SubmitRenderableObject(GameTrivia.ficha[GameTrivia.player[i].Ficha].modelo, GameTrivia.ficha[GameTrivia.player[i].Ficha].world, ObjectVisibility.RenderedAndCastShadows, ObjectLifeSpan.Frame);
 
                         }
@@ -979,7 +975,7 @@ namespace trivia
                     // The moving token is drawn at posFicha/subeFicha instead of its square, so
                     // its own square is skipped in the loop above.
                     int k = GameTrivia.partida.turno;
-                    GameTrivia.ficha[GameTrivia.player[k].Ficha].world = Matrix.CreateScale(worldScale) * 1 * Matrix.CreateTranslation(new Vector3(posFicha.X, subeFicha, posFicha.Y));
+                    GameTrivia.ficha[GameTrivia.player[k].Ficha].world = Matrix.CreateScale(worldScale) * Matrix.CreateTranslation(new Vector3(posFicha.X, subeFicha, posFicha.Y));
                     GameTrivia.renderManager.SubmitRenderableObject(GameTrivia.ficha[GameTrivia.player[k].Ficha].modelo, GameTrivia.ficha[GameTrivia.player[k].Ficha].world, ObjectVisibility.RenderedAndCastShadows, ObjectLifeSpan.Frame);
                 }
                 else
@@ -1019,8 +1015,8 @@ namespace trivia
                 if (input.IsPauseGame(ControllingPlayer) || Keyboard.GetState().IsKeyDown(Keys.Enter) || gamePadDisconnected)
                 {
 
-                    // Vibration is stopped on all four pads before pausing, so the motors do not
-                    // keep running under the menu.
+                    // When vibration is on, it is stopped on all four pads before pausing, so the
+                    // motors do not keep running under the menu.
                     if (GameTrivia.vibra) //Si está activada la vibración y pulsas Intro que la anule
                     {
                         GamePad.SetVibration(PlayerIndex.One, 0.0f, 0.0f);
@@ -1090,8 +1086,8 @@ namespace trivia
 
         public void explosionesCasilla(GameTime gameTime)
         {
-            // The "+10" label grows 0.1 per draw, from scale 1 to 4 in 30 draws, and then the
-            // effect switches off.
+            // The "+10" label grows 0.1 per draw from scale 1; once it reaches 4 (31 draws, with
+            // float rounding) the effect switches off.
             escalamas10+= worldScale;
             ScreenManager.SpriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
             // The texture comes from the content manager each frame; the manager keeps the loaded
@@ -1164,7 +1160,7 @@ namespace trivia
                 }
                 // Each sheet row holds one strip of 256x256 cells. The row changes at totalFrame
                 // 3, 7, 11, 15, 19 and 23, so row 0 shows three cells and the other rows four. For
-                // example, totalFrame 8 draws row 2, column 1.
+                // example, totalFrame 8 draws row 2, column 0.
                 sourceRect = new Rectangle(currentFrame * spriteWidth, (spriteHeight * fila), spriteWidth, spriteHeight);
                 escalamas += worldScale;// se usa en la letrilla
                 ScreenManager.SpriteBatch.Draw(explotaBien, new Vector2(TransformPosition(new Vector3(posFicha.X, subeFicha, posFicha.Y)).X - 128, TransformPosition(new Vector3(posFicha.X, subeFicha, posFicha.Y)).Y - 128), sourceRect, Color.White);//se ve toda la explosión
@@ -1594,7 +1590,7 @@ namespace trivia
                 GameTrivia.partida.escogePlayer = false;
                 GameTrivia.partida.otroPlayer = 0;
             }
-            sourceRect = new Rectangle(currentFrame * 256, (256 * fila), 256, 256);
+            sourceRect = new Rectangle(currentFrame * spriteWidth, (spriteHeight * fila), spriteWidth, spriteHeight);
             if (!roba)
             {
                 ScreenManager.SpriteBatch.Draw(explotaCambio, new Vector2(TransformPosition(new Vector3(GameTrivia.casilla[GameTrivia.player[GameTrivia.partida.turno].Casilla].posicion.X, 12, GameTrivia.casilla[GameTrivia.player[GameTrivia.partida.turno].Casilla].posicion.Y)).X - 128, TransformPosition(new Vector3(GameTrivia.casilla[GameTrivia.player[GameTrivia.partida.turno].Casilla].posicion.X, 12, GameTrivia.casilla[GameTrivia.player[GameTrivia.partida.turno].Casilla].posicion.Y)).Y - 228), sourceRect, Color.White);
@@ -1616,7 +1612,7 @@ namespace trivia
                 return;
             
             // Additive blending (One, One) makes the light meshes brighten the scene without dark
-            // edges; it is set before every mesh draw.
+            // edges; it is set once, before the light meshes are drawn.
             ScreenManager.Game.GraphicsDevice.RenderState.AlphaBlendEnable = true;
             ScreenManager.Game.GraphicsDevice.RenderState.SourceBlend = Blend.One;
             ScreenManager.Game.GraphicsDevice.RenderState.DestinationBlend = Blend.One;
@@ -1770,7 +1766,6 @@ namespace trivia
                     {
                         dueno[i] = new duenos(ScreenManager.Game);
                         dueno[i].queCasilla = i;
-                        ScreenManager.Game.Components.Remove(dueno[i]);  
                         ScreenManager.Game.Components.Add(dueno[i]);  
                     }
             }

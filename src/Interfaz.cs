@@ -98,7 +98,7 @@ namespace trivia
             }
 
             //hud y posiciones
-            int aux = 0;
+            int jugadoresActivos = 0;
 
             // The HUD layout is chosen from the active player count taken when content loads.
             // Players who change state later do not change the layout.
@@ -106,12 +106,12 @@ namespace trivia
             {
                 if (GameTrivia.player[i].Activo)
                 {
-                    aux++;
+                    jugadoresActivos++;
                 }
             }
         // Each player count uses its own HUD background, and the name slots are arranged to fit
         // its gaps. Any count other than 3 or 4 falls into the two-player layout.
-        if (aux == 4)
+        if (jugadoresActivos == 4)
         {
             hud = content.Load<Texture2D>("Content/interfaz/interfaz");
             posi[0] = new Vector2(436, 626);
@@ -121,7 +121,7 @@ namespace trivia
             pos2 = new Vector2(659, 626);
             pos3 = new Vector2(887, 626);
         }
-        else if (aux == 3)
+        else if (jugadoresActivos == 3)
         {
             hud = content.Load<Texture2D>("Content/interfaz/interfaz3");
             // With three players, two others are shown. The first goes to posi[0] at x=436 and the

@@ -80,8 +80,8 @@ namespace trivia
 
             cuantasLineas = 0;
 
-            // Every line of the chosen file is kept so later question changes can draw from it
-            // without reading the file again.
+            // Every line of the chosen file is kept; the first question change draws from these
+            // lines, and each later change reloads a freshly chosen file first (see Update).
             while ((linea = fichero.ReadLine()) != null)
             {
                 mapLines.Add(linea);
@@ -93,11 +93,9 @@ namespace trivia
             // picked; an empty file makes the list index throw here.
             linea = mapLines[rand.Next(0, cuantasLineas)];
 
-            string[] separar = "".Split('"');
-
             // A line is split on double quotes: part 0 is the question, part 1 the right answer,
             // parts 2 to 4 the three wrong answers.
-            separar = linea.Split('"');
+            string[] separar = linea.Split('"');
 
             // With the big button the question area is narrower, so text wraps at 465 pixels
             // instead of 800.
@@ -127,7 +125,8 @@ namespace trivia
             }
             fichero.Close();
 
-            // Positions depend on bigButton, so they are recomputed for every new question.
+            // Each new question gets a new random slot for the right answer, and the positions for
+            // both layouts are set from it.
             desordena();
 
             tiempo = 10;
@@ -182,9 +181,7 @@ namespace trivia
 
                 linea = mapLines[rand.Next(0, cuantasLineas)];
 
-                string[] separar = "".Split('"');
-
-                separar = linea.Split('"');
+                string[] separar = linea.Split('"');
 
                 if (!GameTrivia.bigButton)
                 {
@@ -221,9 +218,7 @@ namespace trivia
 
                 linea = mapLines[rand.Next(0, cuantasLineas)];
 
-                string[] separar = "".Split('"');
-
-                separar = linea.Split('"');
+                string[] separar = linea.Split('"');
 
                 if (!GameTrivia.bigButton)
                 {
@@ -347,8 +342,7 @@ namespace trivia
         /// </summary>
         private string WrapText(string text, float maxLineWidth)
         {
-            string s = text;
-            string[] words = s.Split(' ');
+            string[] words = text.Split(' ');
 
             StringBuilder sb = new StringBuilder();
             float lineWidth = 0f;

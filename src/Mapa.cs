@@ -27,11 +27,11 @@ namespace trivia
         string nombre = string.Empty;
         bool actualizado = false;
         int jugador;
-        float ratio;
-        float ratio2;
+        float puntosPorAcierto;
+        float puntosPorRespuesta;
         int measure;
         string texto;
-        string texto2;
+        string textoTotales;
         bool ve = false;
         SpriteBatch spriteBatch;
         public Mapa(Game game)
@@ -129,19 +129,19 @@ namespace trivia
                     {
                         // The division is done in floats. For example, 25 points over 2 right
                         // answers gives 12.5.
-                        ratio = (float)GameTrivia.player[jugador].Puntos / GameTrivia.player[jugador].respuestasBien;
+                        puntosPorAcierto = (float)GameTrivia.player[jugador].Puntos / GameTrivia.player[jugador].respuestasBien;
                         // The divisor counts all answers, so this is points per answer, although
                         // the label says per wrong.
-                        ratio2 = (float)GameTrivia.player[jugador].Puntos / (GameTrivia.player[jugador].respuestasBien + GameTrivia.player[jugador].respuestasMal);
+                        puntosPorRespuesta = (float)GameTrivia.player[jugador].Puntos / (GameTrivia.player[jugador].respuestasBien + GameTrivia.player[jugador].respuestasMal);
                         if (GameTrivia.idioma != "es")
                         {
-                            texto = texto + "\nP. per right: " + ratio.ToString();
-                            texto = texto + "\nP. per wrong: " + ratio2.ToString();
+                            texto = texto + "\nP. per right: " + puntosPorAcierto.ToString();
+                            texto = texto + "\nP. per wrong: " + puntosPorRespuesta.ToString();
                         }
                         else
                         {
-                            texto = texto + "\nP. por acierto: " + ratio.ToString();
-                            texto = texto + "\nP. por fallo: " + ratio2.ToString();
+                            texto = texto + "\nP. por acierto: " + puntosPorAcierto.ToString();
+                            texto = texto + "\nP. por fallo: " + puntosPorRespuesta.ToString();
                         }
                     }
 
@@ -164,21 +164,20 @@ namespace trivia
             // The totals text is refreshed every update, even when the map is hidden.
             if (GameTrivia.idioma == "es")
             {
-                texto2 = "Turnos: " + GameTrivia.partida.turnos + "\nJugados: " + GameTrivia.partida.turnosJugados.ToString();
-                texto2 = texto2 + "\nP. totales: " + (GameTrivia.player[0].Puntos + GameTrivia.player[1].Puntos + GameTrivia.player[2].Puntos + GameTrivia.player[3].Puntos).ToString();
+                textoTotales = "Turnos: " + GameTrivia.partida.turnos + "\nJugados: " + GameTrivia.partida.turnosJugados.ToString();
+                textoTotales = textoTotales + "\nP. totales: " + (GameTrivia.player[0].Puntos + GameTrivia.player[1].Puntos + GameTrivia.player[2].Puntos + GameTrivia.player[3].Puntos).ToString();
             }
             else
             {
-                texto2 = "Turns: " + GameTrivia.partida.turnos + "\nPlayed: " + GameTrivia.partida.turnosJugados.ToString();
-                texto2 = texto2 + "\nTotal p.: " + (GameTrivia.player[0].Puntos + GameTrivia.player[1].Puntos + GameTrivia.player[2].Puntos + GameTrivia.player[3].Puntos).ToString();
+                textoTotales = "Turns: " + GameTrivia.partida.turnos + "\nPlayed: " + GameTrivia.partida.turnosJugados.ToString();
+                textoTotales = textoTotales + "\nTotal p.: " + (GameTrivia.player[0].Puntos + GameTrivia.player[1].Puntos + GameTrivia.player[2].Puntos + GameTrivia.player[3].Puntos).ToString();
             }              
         }
         public float DegToRad(float degrees)
         {
             // Reduces degrees modulo 360 before converting to radians. For example, 450 becomes
             // 90, which becomes about 1.571.
-            float value = degrees % 360 * (((float)Math.PI) / 180.0f);
-            return value;
+            return degrees % 360 * ((float)Math.PI / 180.0f);
         }
         /// <summary>
         /// Draws the board map with the owned squares, the players, their statistics and the wheel.
@@ -197,7 +196,7 @@ namespace trivia
                 // square is unowned.
                 for (int i = 1; i <= 39; i++)
                 {
-                    if ((GameTrivia.casilla[i].dueno > -1))
+                    if (GameTrivia.casilla[i].dueno > -1)
                         spriteBatch.Draw(GameTrivia.player[GameTrivia.casilla[i].dueno].Imagen, GameTrivia.casilla[i].posicionCamara, Color.White);
                 }
 
@@ -207,7 +206,7 @@ namespace trivia
                     spriteBatch.DrawString(font, nombre, new Vector2(189 - measure, 255), color);
                     spriteBatch.DrawString(font, texto, new Vector2(80, 282), color);
                 }
-                spriteBatch.DrawString(font, texto2, new Vector2(80, 489), Color.White);
+                spriteBatch.DrawString(font, textoTotales, new Vector2(80, 489), Color.White);
 
                 if (GameTrivia.player[0].Activo)
                     spriteBatch.Draw(GameTrivia.player[0].Imagen, GameTrivia.casilla[GameTrivia.player[0].Casilla].rectanguloMapa, Color.White);

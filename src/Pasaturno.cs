@@ -87,8 +87,7 @@ namespace trivia
                 else
                 {
                     contador++;
-                    Vector3 position = GameTrivia.camara.viewPosition;
-                    GameTrivia.camara.mueve(position, 20);
+                    GameTrivia.camara.mueve(GameTrivia.camara.viewPosition, 20);
                     // The wheel turns one degree per frame for the first 45 frames, then stays put
                     // while the camera keeps moving until frame 90.
                     if (contador <= 45) // Hacer girar ruleta

@@ -58,7 +58,6 @@ namespace trivia
             : base(game)
         {
             content = new ContentManager(game.Services);
-            Viewport vp = Game.GraphicsDevice.Viewport;
         }
 
         public override void Initialize()                                         
@@ -116,33 +115,33 @@ namespace trivia
             // each update.
             if (GameTrivia.player[GameTrivia.partida.turno].alReves)
             {
-                string pregLarga = String.Empty;
+                string buenaAlReves = String.Empty;
                 char[] charArray = GameTrivia.partida.respuestaActual.ToCharArray();
                 Array.Reverse(charArray);
                 foreach (char c in charArray)
-                    pregLarga += c;
-                GameTrivia.partida.respuestaActual = pregLarga;
+                    buenaAlReves += c;
+                GameTrivia.partida.respuestaActual = buenaAlReves;
 
-                string pregMala = String.Empty;
+                string malaAlReves = String.Empty;
                 charArray = GameTrivia.partida.respuestaMala1.ToCharArray();
                 Array.Reverse(charArray);
                 foreach (char c in charArray)
-                    pregMala += c;
-                GameTrivia.partida.respuestaMala1 = pregMala;
+                    malaAlReves += c;
+                GameTrivia.partida.respuestaMala1 = malaAlReves;
 
-                pregMala = String.Empty;
+                malaAlReves = String.Empty;
                 charArray = GameTrivia.partida.respuestaMala2.ToCharArray();
                 Array.Reverse(charArray);
                 foreach (char c in charArray)
-                    pregMala += c;
-                GameTrivia.partida.respuestaMala2 = pregMala;
+                    malaAlReves += c;
+                GameTrivia.partida.respuestaMala2 = malaAlReves;
 
-                pregMala = String.Empty;
+                malaAlReves = String.Empty;
                 charArray = GameTrivia.partida.respuestaMala3.ToCharArray();
                 Array.Reverse(charArray);
                 foreach (char c in charArray)
-                    pregMala += c;
-                GameTrivia.partida.respuestaMala3 = pregMala;
+                    malaAlReves += c;
+                GameTrivia.partida.respuestaMala3 = malaAlReves;
                 GameTrivia.player[GameTrivia.partida.turno].alReves = false;
             }
 
@@ -189,10 +188,6 @@ namespace trivia
                     // Keeps the prize machine at its start while the card fades in.
                     estadoPremio = 0;
                     colorPregunta.A += 5;
-                   
-                    
-                    if (colorPregunta.A > 200 && colorPregunta.A < 210)
-                    { }
                 }
 
                 else
@@ -270,9 +265,9 @@ namespace trivia
 
                         if (!escogido)
                         {
-                            // Start with card 7 blanks two wrong answers for this question; the
-                            // card is removed once the question finishes.
-                            if (GameTrivia.tecla.teclaStart(gameTime) && GameTrivia.player[GameTrivia.partida.turno].Objeto == 7)
+                            // Space or Back with card 7 blanks two wrong answers for this question;
+                            // the card is removed once the question finishes.
+                            if (GameTrivia.tecla.teclaBack(gameTime) && GameTrivia.player[GameTrivia.partida.turno].Objeto == 7)
                             {
                                 GameTrivia.partida.usaObjeto = true;
                                 GameTrivia.partida.respuestaMala1 = String.Empty;
@@ -568,7 +563,7 @@ namespace trivia
                                     // The points are added on the same frame they are drawn,
                                     // before the fade-in, so leaving this state early still keeps
                                     // them.
-                                    GameTrivia.player[GameTrivia.partida.turno].Puntos += (int)premioPuntos;
+                                    GameTrivia.player[GameTrivia.partida.turno].Puntos += premioPuntos;
                                 }
 
                                 else
@@ -617,8 +612,8 @@ namespace trivia
                                 }
                                 // colorPremio.A is a byte, so stepping down by 5 from 255 hits
                                 // exactly 0 (255 is a multiple of 5); if the fade-in ever stopped
-                                // at a value not divisible by 5 it would wrap past 0 and never
-                                // match the check below.
+                                // at a value not divisible by 5 it would wrap past 0 before
+                                // matching the check below.
                                 colorPremio.A -= 5;
                                 if (colorPremio.A == 0)
                                 { estadoPremio = 0;
@@ -633,10 +628,9 @@ namespace trivia
 
                                 else
                                 {
-                                    // After the points fade out the board moves to state 3, the
-                                    // extra-roll notice, so a points prize always ends with
-                                    // another roll; the first assignment is overwritten at once.
-                                    estadoPremio = 0;
+                                    // After the points fade out the prize moves to estadoPremio 3,
+                                    // the extra-roll notice, so a points prize always ends with
+                                    // another roll.
                                     premioPuntos = 0;
                                     estadoPremio = 3;
                                 }

@@ -9,8 +9,7 @@ namespace trivia
     public class juego
     {
         /// <summary>
-        /// escogido starts at -1, the other counters at 0. turno indexes GameTrivia.player, and
-        /// valorCasilla resets estado to 0.
+        /// escogido starts at -1, the other counters at 0. turno indexes GameTrivia.player.
         /// </summary>
         public int turno, turnosJugados, estado, tirada, lugarBuena, primerTurno, otroPlayer, escogido = -1, ultimoTurno, sacaPertenece = 0, explotaTipo;
         public string preguntaActual, respuestaActual, respuestaMala1, respuestaMala2, respuestaMala3, fallo1 = string.Empty, fallo2 = string.Empty, fallo3 = string.Empty, fallo4 = string.Empty, textos = string.Empty;

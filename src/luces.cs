@@ -17,7 +17,7 @@ namespace trivia
         bool atras;
         Random random = new Random();
         /// <summary>
-        /// Starting colour. Near the end of a round, Y and Z fade towards 0 while X oscillates
+        /// Starting colour. In the last five rounds of the match, Y and Z fade towards 0 while X oscillates
         /// between about 0.1 and 0.9.
         /// </summary>
         Vector3 color = new Vector3(0.96f, 0.85f, 0.39f);

@@ -19,8 +19,8 @@ namespace trivia
         {
             KeyboardState teclado = Keyboard.GetState();
             // Only the pad of the player whose turn it is counts, plus the keyboard.
-            GamePadState gamePadState3 = GamePad.GetState(GameTrivia.player[GameTrivia.partida.turno].index);
-            if (teclado.IsKeyDown(Keys.Enter) || (gamePadState3.Buttons.Start == ButtonState.Pressed))
+            GamePadState gamePadState = GamePad.GetState(GameTrivia.player[GameTrivia.partida.turno].index);
+            if (teclado.IsKeyDown(Keys.Enter) || (gamePadState.Buttons.Start == ButtonState.Pressed))
             {
                 // Start does not use tiempoTecla. This 100 ms pause on the calling thread is its
                 // only spacing between reports while the button is held.
@@ -68,8 +68,8 @@ namespace trivia
         public bool Abajo(GameTime gameTime)
         {
             KeyboardState teclado = Keyboard.GetState();
-            GamePadState gamePadState2 = GamePad.GetState(PlayerIndex.One);
-            if (teclado.IsKeyDown(Keys.Down) || gamePadState2.ThumbSticks.Left.Y < -0.5f)
+            GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
+            if (teclado.IsKeyDown(Keys.Down) || gamePadState.ThumbSticks.Left.Y < -0.5f)
             {
                 if (GameTrivia.tiempoTecla + 200 < gameTime.TotalGameTime.TotalMilliseconds)
                 {
@@ -87,8 +87,8 @@ namespace trivia
         public bool Izquierda(GameTime gameTime)
         {
             KeyboardState teclado = Keyboard.GetState();
-            GamePadState gamePadState2 = GamePad.GetState(PlayerIndex.One);
-            if (teclado.IsKeyDown(Keys.Left) || gamePadState2.ThumbSticks.Left.X < -0.5f)
+            GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
+            if (teclado.IsKeyDown(Keys.Left) || gamePadState.ThumbSticks.Left.X < -0.5f)
             {
                 if (GameTrivia.tiempoTecla + 200 < gameTime.TotalGameTime.TotalMilliseconds)
                 {
@@ -329,7 +329,7 @@ namespace trivia
             }
         }
 
-        public bool teclaStart(GameTime gameTime)
+        public bool teclaBack(GameTime gameTime)
         {
             KeyboardState teclado = Keyboard.GetState();
             GamePadState gamePadState = GamePad.GetState(GameTrivia.player[GameTrivia.partida.turno].index);
