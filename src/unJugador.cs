@@ -27,7 +27,7 @@ namespace trivia
     {
         #region Fields
         const float worldScale = .1f, moveScale = 100;
-        LightingEffect oro2;
+        LightingEffect oro;
         ContentManager content;
         SpriteFont gameFont, gameFontTocha,arial;
         Color colorNegro = new Color(255, 255, 255, 255), colorAcierto=Color.White;
@@ -152,12 +152,12 @@ namespace trivia
             efecto = content.Load<Effect>("multipleUV");
             GameTrivia.camara = new Camara();
             world = Matrix.CreateScale(worldScale);
-            oro2 = content.Load<LightingEffect>("tablero/oro");
+            oro = content.Load<LightingEffect>("tablero/oro");
             scene = content.Load<Model>("tablero/tablero");
             foreach (ModelMesh mesh in scene.Meshes)
                 if (mesh.Name == "Agua")
                     foreach (ModelMeshPart meshPart in mesh.MeshParts)
-                        meshPart.Effect = oro2;
+                        meshPart.Effect = oro;
 
             luz = content.Load<Model>("tablero/luz");
             luzN = content.Load<Model>("tablero/luz");
@@ -200,23 +200,23 @@ namespace trivia
             {
                 if (GameTrivia.idioma == "es")
                 {
-                    string clho = string.Empty;
+                    string numeroJugador = string.Empty;
                     switch (GameTrivia.indexPrime)
                     {
                         case PlayerIndex.One:
-                            clho = "Uno";
+                            numeroJugador = "Uno";
                             break;
                         case PlayerIndex.Two:
-                            clho = "Dos";
+                            numeroJugador = "Dos";
                             break;
                         case PlayerIndex.Three:
-                            clho = "Tres";
+                            numeroJugador = "Tres";
                             break;
                         case PlayerIndex.Four:
-                            clho = "Cuatro";
+                            numeroJugador = "Cuatro";
                             break;
                     }
-                    GameTrivia.player[indexVerdad].Nombre = "Jugador " + clho;
+                    GameTrivia.player[indexVerdad].Nombre = "Jugador " + numeroJugador;
                 }
                 else
                 {
@@ -227,7 +227,7 @@ namespace trivia
 
             // The ring model uses the player's picture as its diffuse texture, so the picture must
             // be set before this line.
-            GameTrivia.material = (LightingEffect)((Effect)content.Load<Effect>("tablero/ficha1mat"));
+            GameTrivia.material = (LightingEffect)content.Load<Effect>("tablero/ficha1mat");
             GameTrivia.material.DiffuseMapTexture = GameTrivia.player[indexVerdad].Imagen;
             foreach (ModelMesh mesh in circulo.Meshes)
                 foreach (ModelMeshPart meshPart in mesh.MeshParts)
@@ -254,7 +254,7 @@ namespace trivia
             pregs = new preguntas[10];
             for (int k = 0; k <= 9; k++)
             {
-                // Random is seeded from the clock, so this pause keeps the Random created below
+                // Where Random is seeded from the clock, this pause keeps the Random created below
                 // from repeating the previous draw's seed and picking the same file and line.
                 Thread.Sleep(400);
                 pregs[k] = new preguntas();
@@ -413,7 +413,7 @@ namespace trivia
         {
             System.GC.Collect();
 
-            oro2.Dispose();
+            oro.Dispose();
             videoplayer.Dispose();
             mapLines = null;
             pregs = null;
@@ -512,7 +512,7 @@ namespace trivia
                         else
                         {
                             // In test mode the right slot is forced to 1 and the X branch below is
-                            // taken on every frame, so the round plays itself.
+                            // taken whenever no tick is fading, so the round plays itself.
                             if (GameTrivia.prueba)
                             {
                                 pregs[preactual].lugarBuena = 1;
@@ -767,8 +767,8 @@ namespace trivia
                     {
                     }
                     // posicionPuntos.X is 645 only until the score is centred below, so this block
-                    // runs once. The entry screen opens only if the score beats the top stored
-                    // score. If no table was loaded, puntos is null and the exception is
+                    // runs once. The new-record notice (Record) is shown only if the score beats the
+                    // top stored score. If no table was loaded, puntos is null and the exception is
                     // swallowed.
                     if (posicionPuntos.X == 645)
                     {
@@ -1111,7 +1111,7 @@ namespace trivia
                     basicEffect.View = view;
 
                     basicEffect.World = Matrix.CreateScale(0.23f) * Matrix.
-                        CreateTranslation(new Vector3(GameTrivia.casilla[i*4].posicion.X, 12, GameTrivia.casilla[i*4].posicion.Y)); ;
+                        CreateTranslation(new Vector3(GameTrivia.casilla[i*4].posicion.X, 12, GameTrivia.casilla[i*4].posicion.Y));
                     basicEffect.Projection = projection;
                     basicEffect.TextureEnabled = true;
                     // White marks the current question, green one already answered and the default
