@@ -2,7 +2,4 @@
 // four files import and nothing uses.
 namespace Microsoft.Xna.Framework.Net
 {
-    internal static class NamespacePlaceholder
-    {
-    }
 }
