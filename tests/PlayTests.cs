@@ -9,9 +9,10 @@ using Xunit;
 namespace trivia.Tests
 {
     /// <summary>
-    /// One test a job of the game, played through its window as a player plays it.
+    /// One test for each thing the game offers its players, played through its window as a player
+    /// plays it.
     /// </summary>
-    public class JobTests
+    public class PlayTests
     {
         static GameRunner AtMainMenu(bool trial = true, string dataFolder = null)
         {
@@ -21,7 +22,8 @@ namespace trivia.Tests
         }
 
         /// <summary>
-        /// Moves down the main menu and selects: 0 one player, 1 several, 2 scores, 3 options.
+        /// Moves down the main menu that many entries from the one selected, then selects. From the
+        /// first entry: 0 one player, 1 several, 2 scores, 3 options.
         /// </summary>
         static void Choose(GameRunner g, int entry)
         {

@@ -191,13 +191,14 @@ namespace trivia.Tests
             }
         }
 
-        // Plays the ten questions in the frame they start, on a clock of its own. The right answer
-        // is X; the held Y misses answers 1, 2 and 11, test mode gives the others.
+        // The round's ten questions (unJugador's private field pregs).
         static unJugador.preguntas[] Preguntas(unJugador u)
         {
             return (unJugador.preguntas[])typeof(unJugador).GetField("pregs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(u);
         }
 
+        // Plays the ten questions in the frame they start, on a clock of its own. The right answer
+        // is X; the held Y misses answers 1, 2 and 11, test mode gives the others.
         static bool Juega(unJugador u)
         {
             var pregs = Preguntas(u);
